@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty marker component.
+/// </summary>
+public class PoolableObject : MonoBehaviour
+{
+
+}
