@@ -756,7 +756,7 @@ public class AudioManager : MonoBehaviour
 		}
 	}
 
-	public float PlayOnceSFX(AudioManager.SoundID SFXID, AudioManager.SoundCategories _SoundCategories, bool _bLoop, float _TimeStart)
+	public float PlayOnceSFX(AudioManager.SoundID SFXID, AudioManager.SoundCategories _SoundCategories, bool _bLoop = false, float _TimeStart = 0f)
 	{
 		//Method Duration
 		float nMethodSoundDuration = 0.5f;

@@ -56,7 +56,7 @@ public class CircularSaw : MonoBehaviour
 	{
 		if(collider.tag == Tag.TagName.Player.ToString())
 		{
-			collider.GetComponent<ZombieCtrlBase>().KillPlayer(PlayerKillType.sawed.ToString());
+			collider.GetComponent<ZombieCtrlBase>().KillPlayer("sawed", null);
 		}
 	}
 	

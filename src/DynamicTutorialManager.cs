@@ -24,6 +24,12 @@ public class DynamicTutorialManager : MonoBehaviour {
   public const int nACTION_SET_IDLE = 11;
   public const int nACTION_COMPLETE = 12;
   public const int nACTION_SELECT = 13; 	
+  /// <summary>
+  /// Message ids sent by the zombie and the exit, as TutorialSequencer waits for them: 4 (Move)
+  /// the first walk, 8 (Brain) any part at the exit, 10 (Move) the full zombie finishing there.
+  /// </summary>
+  public enum EventsClickLinker { move = 4 }
+  public enum EntityType { EXIT = 8, NULL = 10 }
 	
 	/// <summary>
 	/// Set by the most recent Awake and cleared in OnDestroy. Callers reach the manager only

@@ -457,7 +457,7 @@ public class StoreScene : AbstractScreen {
 		
 		for (i = 0 ; i < io_shopList.Count; ++i)
 		{
-			if(io_shopList[i].mShopCategory == AccessoryManager.mSHOPCATEGORY.NORMAL && io_shopList[i].mName.IndexOf("_"+is_extantionCategory.ToUpper()) != -1)
+			if(io_shopList[i].mShopCategory == AccessoryItem.mSHOP_CATEGORY.SHIRT && io_shopList[i].mName.IndexOf("_"+is_extantionCategory.ToUpper()) != -1)
 			{
 				io_shopTShirts.Add(io_shopList[i]);
 			}
@@ -611,7 +611,7 @@ public class StoreScene : AbstractScreen {
 		
 		for (i = 0 ; i < io_shopList.Count; ++i)
 		{
-			if(io_shopList[i].mShopCategory != AccessoryManager.mSHOPCATEGORY.NORMAL)
+			if(io_shopList[i].mShopCategory != AccessoryItem.mSHOP_CATEGORY.SHIRT)
 			{
 				io_shopAccessories.Add(io_shopList[i]);
 			}

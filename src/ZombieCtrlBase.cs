@@ -29,6 +29,8 @@ public abstract class ZombieCtrlBase : MonoBehaviour
     // Zombie Attibutes
     public const string sFaceLeft = "Left";
     public const string sFaceRight = "Right";
+    public string LEFT { get { return sFaceLeft; } }
+    public string RIGHT { get { return sFaceRight; } }
     private GameObject oToAttach;
     private bool isAttach;
     public GameObject mRefBlood;
