@@ -31,20 +31,16 @@ public static class Billing
 		Answer answer = holder.AddComponent<Answer>();
 		answer.productId = productId;
 		answer.paid = answerPaid;
-		answer.askedFrame = Time.frameCount;
 	}
 
-	// Raises the answer from the frame loop, one frame after the purchase was asked.
+	// Raises the answer in its first Update, on the frame after the purchase was asked.
 	private class Answer : MonoBehaviour
 	{
 		public string productId;
 		public bool paid;
-		public int askedFrame;
 
 		void Update()
 		{
-			if (Time.frameCount == askedFrame)
-				return;
 			Destroy(gameObject);
 			if (paid)
 			{
