@@ -118,12 +118,11 @@ public class ProgressionManager:MonoBehaviour
 		sectionDataList = new SectionData[SECTION_COUNT];
 		for (int a = 0; a <SECTION_COUNT; a++) {
 	            sectionDataList [a] = ScriptableObject.CreateInstance ("SectionData") as SectionData;
-				// Section i takes the i-th name in XML order. The list is then released, because
+				// Section i takes the i-th name in XML order. The list is then emptied, because
 				// its names now live in the SectionData objects.
 				sectionDataList[a].Init(sectionDataListName[a]);
 		}
 		sectionDataListName.Clear();
-		sectionDataListName = null;		
 			
 	        optionData = ScriptableObject.CreateInstance ("OptionData") as OptionData;
 	        optionData.Init ();
@@ -458,6 +457,7 @@ public class ProgressionManager:MonoBehaviour
 	public void LoadWorld(){
 		
 		int section = 0;
+		SECTION_COUNT = 0;
 		
 		XmlParser parser = new XmlParser();
 		XmlNode world = parser.Parse(mWorldXml.text);
@@ -473,8 +473,8 @@ public class ProgressionManager:MonoBehaviour
 				// Section names take the form "world-section". For example, world 2 section 3
 				// gives "2-3". GetSection and the world counters look sections up by this text.
 				sectionDataListName.Add(i_currentWorld.ToString()+"-"+i_currentSection.ToString());
-				// SECTION_COUNT is static and only ever increases here. Init sizes sectionDataList
-				// from it.
+				// SECTION_COUNT is static and counts up here from the 0 set above. Init sizes
+				// sectionDataList from it.
 				SECTION_COUNT++;
 			}
 				
