@@ -326,7 +326,11 @@ public class AchievementManager : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// Init first: ProfileManager calls this before any Load, while the list is still empty.
+	/// </summary>
 	public void Delete(string baseProfileKey, bool autoFlush) {
+		Init();
 		foreach (AbstractAchievement ach in achievementList) {
 			ach.Delete(baseProfileKey);
 		}

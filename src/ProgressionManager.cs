@@ -384,10 +384,12 @@ public class ProgressionManager:MonoBehaviour
 
 	/// <summary>
 	/// This wipes every key of the profile, then re-creates fresh data with Reset and writes it
-	/// back with Save. The profile therefore exists again with default values afterwards.
+	/// back with Save. The profile therefore exists again with default values afterwards. Init
+	/// runs first: ProfileManager calls this before any Load, and the key loops need its data.
 	/// </summary>
 	public void Delete (string baseProfileKey, bool autoFlush)
     {		
+	Init();
 	    	for(i = 0 ; i <=LEVEL_COUNT ; i ++){
 		PlayerPrefs.DeleteKey (baseProfileKey + LEVEL_COLLECTABLE + i.ToString());
 		PlayerPrefs.DeleteKey (baseProfileKey + LEVEL_LOCK + i.ToString ());
