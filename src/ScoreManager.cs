@@ -4,7 +4,7 @@ using PlayerPrefs = PreviewLabs.PlayerPrefs;
 /// <summary>
 /// Keeps the best score of each level and saves them under per-profile keys. Scores are indexed
 /// from 0, one below the overall level ID. Lives on the persistent manager object with the other
-/// managers; the list stays empty until Load or Reset calls Init.
+/// managers; the scores exist once Load or Reset has called Init.
 /// </summary>
 public class ScoreManager : MonoBehaviour
 {
