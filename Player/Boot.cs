@@ -44,8 +44,8 @@ public static class Boot
 		root.AddComponent<AccessoryManager>().mAccessory = Accessories();
 		root.AddComponent<AchievementManager>();
 		ScoreManager score = root.AddComponent<ScoreManager>();
-		score.BaseScoreTime = 10000;
-		score.PointPerSeconds = 50;
+		score.BaseScoreTime = 15000;
+		score.PointPerSeconds = 100;
 		root.AddComponent<ResourceManager>();
 		root.AddComponent<EventManager>();
 		root.AddComponent<InAppPurchaseManager>();
