@@ -90,7 +90,7 @@ namespace UnityEngine
 				foreach (object item in (IList)value) list.Add(Map(item));
 				return list;
 			}
-			if (type.IsClass && Storable(type))
+			if (type.IsClass && type != typeof(string) && Storable(type))
 			{
 				object copy = type.GetConstructor(Declared & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
 					? Activator.CreateInstance(type, true)
