@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Script of the LoadingScreen scene. ApplicationManager.OnFadeComplete names the real target in
-/// Scenes.currentScene and loads this scene first, so the scene left is unloaded before the
-/// target is built.
+/// Script of the LoadingScreen scene, which ApplicationManager.OnFadeComplete loads on the way to
+/// the scene it names in Scenes.currentScene: this loads that scene.
 /// </summary>
 public class LoadingScreen : MonoBehaviour
 {
