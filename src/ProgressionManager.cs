@@ -118,12 +118,11 @@ public class ProgressionManager:MonoBehaviour
 		sectionDataList = new SectionData[SECTION_COUNT];
 		for (int a = 0; a <SECTION_COUNT; a++) {
 	            sectionDataList [a] = ScriptableObject.CreateInstance ("SectionData") as SectionData;
-				// Section i takes the i-th name in XML order. The list is then released, because
+				// Section i takes the i-th name in XML order. The list is then emptied, because
 				// its names now live in the SectionData objects.
 				sectionDataList[a].Init(sectionDataListName[a]);
 		}
 		sectionDataListName.Clear();
-		sectionDataListName = null;		
 			
 	        optionData = ScriptableObject.CreateInstance ("OptionData") as OptionData;
 	        optionData.Init ();
@@ -385,10 +384,12 @@ public class ProgressionManager:MonoBehaviour
 
 	/// <summary>
 	/// This wipes every key of the profile, then re-creates fresh data with Reset and writes it
-	/// back with Save. The profile therefore exists again with default values afterwards.
+	/// back with Save. The profile therefore exists again with default values afterwards. Init
+	/// runs first: ProfileManager calls this before any Load, and the key loops need its data.
 	/// </summary>
 	public void Delete (string baseProfileKey, bool autoFlush)
     {		
+	Init();
 	    	for(i = 0 ; i <=LEVEL_COUNT ; i ++){
 		PlayerPrefs.DeleteKey (baseProfileKey + LEVEL_COLLECTABLE + i.ToString());
 		PlayerPrefs.DeleteKey (baseProfileKey + LEVEL_LOCK + i.ToString ());
@@ -458,6 +459,7 @@ public class ProgressionManager:MonoBehaviour
 	public void LoadWorld(){
 		
 		int section = 0;
+		SECTION_COUNT = 0;
 		
 		XmlParser parser = new XmlParser();
 		XmlNode world = parser.Parse(mWorldXml.text);
@@ -473,8 +475,8 @@ public class ProgressionManager:MonoBehaviour
 				// Section names take the form "world-section". For example, world 2 section 3
 				// gives "2-3". GetSection and the world counters look sections up by this text.
 				sectionDataListName.Add(i_currentWorld.ToString()+"-"+i_currentSection.ToString());
-				// SECTION_COUNT is static and only ever increases here. Init sizes sectionDataList
-				// from it.
+				// SECTION_COUNT is static and counts up here from the 0 set above. Init sizes
+				// sectionDataList from it.
 				SECTION_COUNT++;
 			}
 				
