@@ -4,19 +4,11 @@ using System.Collections.Generic;
 /// <summary>
 /// Draws the aimed jump of the legs: while the player aims, a TrajectoryBullet round is thrown
 /// every few aim steps with the impulse the jump would get, so the rounds trace its arc. Sits on
-/// the same object as AimingCtrl, which drives it.
+/// the same object as AimingCtrl, which drives it and holds the round prefab (trajectoryRef, with
+/// TrajectoryBullet and a rigidbody) and the aim steps between two rounds (nBulletTimerTodo).
 /// </summary>
 public class Trajectory : MonoBehaviour
 {
-	/// <summary>
-	/// The round prefab; it carries TrajectoryBullet and a rigidbody.
-	/// </summary>
-	public GameObject bulletRef;
-
-	/// <summary>
-	/// Aim steps between two rounds; the first aim step throws one at once.
-	/// </summary>
-	public int nBulletTimerTodo = 20;
 	private int nBulletTimer = 0;
 
 	private List<GameObject> rounds = new List<GameObject>();
@@ -27,10 +19,12 @@ public class Trajectory : MonoBehaviour
 	/// </summary>
 	public void setTrajectory(Transform origin, float angle, float impulse)
 	{
-		if (nBulletTimer++ % nBulletTimerTodo != 0)
+		AimingCtrl aiming = GetComponent<AimingCtrl>();
+		// The first aim step throws a round at once.
+		if (nBulletTimer++ % (int)aiming.nBulletTimerTodo != 0)
 			return;
 
-		GameObject round = Instantiate(bulletRef, origin.position, Quaternion.identity) as GameObject;
+		GameObject round = Instantiate(aiming.trajectoryRef, origin.position, Quaternion.identity) as GameObject;
 		rounds.Add(round);
 		round.GetComponent<TrajectoryBullet>().Throw(new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad), 0) * impulse);
 	}
