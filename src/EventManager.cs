@@ -70,7 +70,13 @@ public class EventManager : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		ml_pressEvent.RemoveAll(pressEvent => pressEvent == null);
+		for (int i = ml_pressEvent.Count - 1; i >= 0; i--)
+		{
+			if (ml_pressEvent[i] == null)
+			{
+				ml_pressEvent.RemoveAt(i);
+			}
+		}
 
 		int count = ml_pressEvent.Count;
 		for (int i = 0; i < count; i++)
