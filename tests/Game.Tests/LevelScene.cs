@@ -112,6 +112,27 @@ public static class LevelScene
 		return Box(Go("Pikes", null, x, 0, 0), Vector3.zero, Vector3.one).gameObject.AddComponent<Pikes>();
 	}
 
+	/// <summary>
+	/// A lever of the level, whose switch (returned) drives the lever's handle and a door 5 further
+	/// right, for the test's mechanics.
+	/// </summary>
+	public static Switch Lever(float x)
+	{
+		GameObject go = Go("Lever", null, x, 0, 0);
+		Clips(go, 1f, "FullBack2Front", "FullFront2Back", "TorsolBack2Front", "TorsolFront2Back", "IdleBack", "IdleFront");
+		Lever handle = go.AddComponent<Lever>();
+		GameObject popup = Go("LeverActivationPopup", go, 0, 4, -5);
+		GameObject help = Go("btnHelp", Go("Bulle", popup, 0, 0, 0), 0, 0, 0);
+		help.AddComponent<BoxCollider>();
+		popup.AddComponent<LeverPopup>().mRef = help.transform;
+		GameObject door = Go("Door", null, x + 5, 0, 0);
+		Clips(Go("DoorSingle", door, 0, 0, 0), 1f, "Idle_Close", "Idle_Open", "Open", "Closing");
+		Switch lever = go.AddComponent<Switch>();
+		lever.activateOnStart = true;
+		lever.oToActivate = new MonoBehaviour[] { handle, door.AddComponent<DoorSingle>() };
+		return lever;
+	}
+
 	static void Build(SpawnPoint.IntroType intro, HudManager.HELP_TYPE help, Action mechanics)
 	{
 		Go("Right_side", null, -50, 0, 0);
@@ -269,8 +290,7 @@ public static class LevelScene
 		go.AddComponent<AccessoryLinker>();
 		go.AddComponent<RagdollPartLinker>();
 		GameObject model = Go(name + "Model", go, 0, 0, 0);
-		Animation anim = model.AddComponent<Animation>();
-		foreach (string clip in PartClips) anim.AddClip(new AnimationClip(clip, 1f), clip);
+		Clips(model, 1f, PartClips);
 		if (skin.Length > 0)
 		{
 			GameObject mesh = Go(name, go, 0, 0, 0);
@@ -362,8 +382,7 @@ public static class LevelScene
 	static QueuedAnim Queued(GameObject parent, string name)
 	{
 		GameObject go = Go(name, parent, 0, 0, -50);
-		Animation anim = go.AddComponent<Animation>();
-		foreach (string clip in new string[] { "In", "Loop", "Out" }) anim.AddClip(new AnimationClip(clip, 1f), clip);
+		Clips(go, 1f, "In", "Loop", "Out");
 		QueuedAnim queued = go.AddComponent<QueuedAnim>();
 		queued.sAnimName1 = "In";
 		queued.sAnimName2 = "Loop";
@@ -396,6 +415,15 @@ public static class LevelScene
 		if (parent != null) go.transform.parent = parent.transform;
 		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
+	}
+
+	/// <summary>
+	/// Placeholder clips of that length, as an Animation of the object.
+	/// </summary>
+	public static void Clips(GameObject go, float length, params string[] names)
+	{
+		Animation anim = go.AddComponent<Animation>();
+		foreach (string name in names) anim.AddClip(new AnimationClip(name, length), name);
 	}
 
 	static BoxCollider Box(GameObject go, Vector3 center, Vector3 size)
