@@ -47,13 +47,18 @@ public static class LevelScene
 	}
 
 	/// <summary>
-	/// Enters a level the way the level list does (the intro: as the first start does), through
-	/// the fade and the loading screen, from a screen with its fader (faded in long ago); returns
-	/// once its scene is loaded.
+	/// Enters a level through the fade and the loading screen, from a screen with its fader (faded
+	/// in long ago), with Scenes set as the level list sets them (the intro: as the first start
+	/// does); set once the screen left is gone, so a level left sees none of it. Returns once the
+	/// level's scene is loaded.
 	/// </summary>
 	public static void Enter(string world, int level)
 	{
 		if (CameraFade.Instance == null) Host.Build(delegate { new GameObject("CameraFade").AddComponent<CameraFade>().fadeIntoScene = false; });
+		string name = Name(world, level);
+		LevelEngine before = LevelEngine.Instance;
+		ApplicationManager.Instance.LoadScene(name, 0.5f);
+		Assert.True(Host.RunUntil(delegate { return Application.loadedLevelName == Boot.LoadingScreen; }, 150), "never left for " + name);
 		Scenes.currentWorld = world;
 		Scenes.currentLevel = level;
 		if (level > 0)
@@ -62,9 +67,7 @@ public static class LevelScene
 			Scenes.mi_currentSection = (level - 1) / 5 + 1;
 			Scenes.mi_currentLevel = (level - 1) % 5 + 1;
 		}
-		string name = Name(world, level);
-		ApplicationManager.Instance.LoadScene(name, 0.5f);
-		Assert.True(Host.RunUntil(delegate { return Application.loadedLevelName == name; }, 150), "never loaded " + name + string.Join("\n", Host.Exceptions));
+		Assert.True(Host.RunUntil(delegate { return Application.loadedLevelName == name && LevelEngine.Instance != before; }, 150), "never loaded " + name);
 	}
 
 	/// <summary>
@@ -79,6 +82,19 @@ public static class LevelScene
 	{
 		Enter(world, level);
 		Started();
+	}
+
+	/// <summary>
+	/// Runs until the level is loaded anew (after a death or a replay), and checks it started at
+	/// once, with no intro.
+	/// </summary>
+	public static void Reloaded(string name)
+	{
+		LevelEngine before = LevelEngine.Instance;
+		Assert.True(Host.RunUntil(delegate { return LevelEngine.Instance != null && LevelEngine.Instance != before; }, 300), "never reloaded");
+		Assert.Equal(name, Application.loadedLevelName);
+		Host.RunFrames(2);
+		Assert.True(LevelEngine.Instance.IsLevelStarted);
 	}
 
 	/// <summary>
@@ -233,6 +249,7 @@ public static class LevelScene
 		aim.targetRef = Go("Target", holder, 0, 0, 0).transform;
 		aim.trajectoryRef = new GameObject("Round");
 		aim.trajectoryRef.AddComponent<Rigidbody>();
+		aim.trajectoryRef.AddComponent<BoxCollider>();
 		aim.trajectoryRef.AddComponent<MeshRenderer>();
 		aim.trajectoryRef.AddComponent<TrajectoryBullet>();
 		holder.AddComponent<Trajectory>();

@@ -123,21 +123,11 @@ public class LevelTests : GameTest
 		Assert.True(CharacterSwitcher.Instance.bIsDead);
 		Assert.Equal("Spiked", CharacterSwitcher.Instance.ZombieFull_scriptRef.GetStateMachine.GetCurrentState());
 		Assert.False(HudManager.Instance.btnReplay.active);
-		Reloaded(8f);
+		LevelScene.Reloaded("Beach03");
 		Assert.False(CharacterSwitcher.Instance.bIsDead);
 		Tap(HudManager.Instance.btnReplay, HudManager.Instance.hudCamera);
-		Reloaded(5f);
+		LevelScene.Reloaded("Beach03");
 		Assert.Empty(Host.Exceptions);
-	}
-
-	// The same level loaded again, started at once with no intro.
-	static void Reloaded(float seconds)
-	{
-		LevelEngine before = LevelEngine.Instance;
-		RunUntil(delegate { return LevelEngine.Instance != null && LevelEngine.Instance != before; }, seconds, "the reload");
-		Assert.Equal("Beach03", Application.loadedLevelName);
-		Host.RunFrames(2);
-		Assert.True(LevelEngine.Instance.IsLevelStarted);
 	}
 
 	// Job 27: the lever tutorial holds back the controls, waits for the lever in reach, refuses the lever until it hands it over, and ends on the pull.
