@@ -59,10 +59,10 @@ namespace UnityEngine
 				map[c] = copy;
 				pairs.Add(new KeyValuePair<Component, Component>(c, copy));
 			}
-			foreach (Transform child in source.transform.m_Children)
-				CloneTree(child.gameObject, go.transform);
 			foreach (Component c in go.m_Components)
 				if (!(c is Transform)) Engine.Added(c);
+			foreach (Transform child in source.transform.m_Children)
+				CloneTree(child.gameObject, go.transform);
 			return go;
 		}
 
