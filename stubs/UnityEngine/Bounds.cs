@@ -55,19 +55,6 @@ namespace UnityEngine
 				&& point.z >= lower.z && point.z <= upper.z;
 		}
 
-		public void Encapsulate(Vector3 point)
-		{
-			Vector3 lower = min, upper = max;
-			SetMinMax(new Vector3(Mathf.Min(lower.x, point.x), Mathf.Min(lower.y, point.y), Mathf.Min(lower.z, point.z)),
-				new Vector3(Mathf.Max(upper.x, point.x), Mathf.Max(upper.y, point.y), Mathf.Max(upper.z, point.z)));
-		}
-
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
 		public bool IntersectRay(Ray ray)
 		{
 			float distance;

@@ -101,7 +101,6 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
 		public static NetworkReachability internetReachability = NetworkReachability.NotReachable;
 		public static string loadedLevelName { get { return m_LoadedLevelName; } }
-		public static int loadedLevel { get { return m_LoadedLevel; } }
 
 		// The level loads at the end of the frame.
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
@@ -112,7 +111,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}

@@ -148,11 +148,5 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.m_Active && go.tag == tag) return go;
-			return null;
-		}
 	}
 }

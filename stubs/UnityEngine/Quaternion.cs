@@ -100,33 +100,6 @@ namespace UnityEngine
 
 		private static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float dot = Dot(a, b);
-			if (dot < 0f)
-			{
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-				dot = -dot;
-			}
-			float wa, wb;
-			if (dot > 0.9995f)
-			{
-				wa = 1f - t;
-				wb = t;
-			}
-			else
-			{
-				float theta = Mathf.Acos(dot);
-				float sin = Mathf.Sin(theta);
-				wa = Mathf.Sin((1f - t) * theta) / sin;
-				wb = Mathf.Sin(t * theta) / sin;
-			}
-			Quaternion q = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-			float length = Mathf.Sqrt(Dot(q, q));
-			return new Quaternion(q.x / length, q.y / length, q.z / length, q.w / length);
-		}
-
 		// In degrees.
 		public static float Angle(Quaternion a, Quaternion b)
 		{
