@@ -29,11 +29,9 @@ namespace UnityEngine
 		public Collider collider { get { return m_GameObject.collider; } }
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public Animation animation { get { return m_GameObject.animation; } }
-		public AudioSource audio { get { return m_GameObject.audio; } }
 		public Camera camera { get { return m_GameObject.camera; } }
 		public GUITexture guiTexture { get { return m_GameObject.guiTexture; } }
 		public GUIText guiText { get { return m_GameObject.guiText; } }
-		public ParticleEmitter particleEmitter { get { return m_GameObject.particleEmitter; } }
 
 		// What Instantiate copies of a built-in component; scripts copy their serialized fields instead.
 		internal virtual void CopyFrom(Component source, Cloner cloner) { cloner.CopyAll(source, this); }
@@ -95,7 +93,6 @@ namespace UnityEngine
 
 	public sealed class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get { return true; } }
 	}
 
 	public class ScriptableObject : Object

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static float time { get { return Engine.time; } }
 		public static float deltaTime { get { return Engine.deltaTime; } }
 		public static float realtimeSinceStartup { get { return Engine.realtime; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 		public static float fixedDeltaTime = 0.02f;
 
 		// 0 stops scaled time (Time.time, deltaTime, Invoke, WaitForSeconds, animation), not real time.
