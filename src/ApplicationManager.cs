@@ -110,6 +110,9 @@ public class ApplicationManager : MonoBehaviour
             int iNum = 1;
             int.TryParse(_sceneID.Substring(_sceneID.Length - 2, 2), out iNum);
 
+            // The ambience playing is the last scene's: it stops before the type changes.
+            if (_sceneID != sPrevScene)
+                stopAmbientSnd();
             sCurrentAmbientType = _sceneID.Substring(0, _sceneID.Length - 2);
             // Audio changes only when the scene differs from the last one. Reloading the same
             // scene leaves IsRestart true and the music playing.

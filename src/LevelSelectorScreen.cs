@@ -154,6 +154,8 @@ public class LevelSelectorScreen : AbstractScreen
 		bPlayMapSnd				= false;
 		bInit					= false;
 		bTransitionCompleted 	= false;
+		mbWorldLock[1]			= !ProgressionManager.Instance.DesertUnlock;
+		mbWorldLock[2]			= !ProgressionManager.Instance.BayouUnlock;
 		
 		//call change world
 		switch(Scenes.currentWorld){

@@ -140,7 +140,7 @@ public class Switch : MonoBehaviour
 			if(currentTime >= timeTrigger)
 			{
 				currentTime = -1;
-				OffCall();
+				CheckOffCall(null);
 			}
 		}
 		

@@ -62,6 +62,31 @@ public class LevelRuleTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
+	// Switch: a timed plate switches off when its time runs out, so a later press opens its door again.
+	[Fact]
+	public void ATimedPlateOpensItsDoorAgainAfterItsTimeRunsOut()
+	{
+		Managers();
+		Switch plate = null;
+		LevelScene.Register("Desert05", delegate
+		{
+			plate = LevelScene.Lever(1);
+			plate.triggerType = Switch.Type.Button_Time;
+			plate.timeTrigger = 2f;
+			plate.oToActivate = new MonoBehaviour[] { plate.oToActivate[1] };
+		});
+		LevelScene.Play("Desert", 5);
+		StateMachine door = plate.oToActivate[0].GetComponent<StateMachine>();
+		for (int press = 1; press <= 2; press++)
+		{
+			plate.SendMessage("OnTriggerEnter", CharacterSwitcher.Instance.ZombieFull_scriptRef.collider);
+			RunUntil(delegate { return door.GetCurrentState() == "Idle_Open"; }, 1.9f, "the door open, press " + press);
+			RunUntil(delegate { return door.GetCurrentState() == "Idle_Close"; }, 3f, "the door closed, press " + press);
+		}
+		Assert.False(plate.IsOn);
+		Assert.Empty(Host.Exceptions);
+	}
+
 	// LevelEngine.EndLevel and the collectable slots: a can counts only on a win, in the level's own slot, and stays taken on the next visit.
 	[Fact]
 	public void FuelCansAreKeptOnlyOnAWinInTheLevelsSlot()

@@ -44,6 +44,27 @@ public class ManagerTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
+	// ApplicationManager: on a scene change the ambience of the scene left stops, for another world's level or for the menus.
+	[Fact]
+	public void TheAmbienceOfTheSceneLeftStops()
+	{
+		UiScene.Register();
+		foreach (string level in new string[] { "Desert02", "Bayou11" })
+			Host.RegisterScene(level, delegate { new GameObject("CameraFade").AddComponent<CameraFade>(); });
+		Managers();
+		Host.Build(delegate { new GameObject("CameraFade").AddComponent<CameraFade>(); });
+		LoadScene("Desert02");
+		Host.RunSeconds(32.5f);
+		Assert.True(Sound(AudioManager.SoundID.SFX_AMBIENT_Desert).isPlaying);
+		LoadScene("Bayou11");
+		Host.RunSeconds(32.5f);
+		Assert.True(Sound(AudioManager.SoundID.SFX_AMBIENT_Bayou).isPlaying);
+		Assert.False(Sound(AudioManager.SoundID.SFX_AMBIENT_Desert).isPlaying);
+		LoadScene("UIScreen");
+		Assert.False(Sound(AudioManager.SoundID.SFX_AMBIENT_Bayou).isPlaying);
+		Assert.Empty(Host.Exceptions);
+	}
+
 	// Job 30: the persistent managers open the analytics session with the Android key and close it when they go.
 	[Fact]
 	public void AnalyticsSessionOpensWithTheManagersAndClosesWithThem()

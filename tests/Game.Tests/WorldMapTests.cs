@@ -63,6 +63,31 @@ public class WorldMapTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
+	// LevelSelectorScreen: an unbought world is locked from the map's first frame (online, a tap asks billing), and a bought one the player comes back from opens at once.
+	[Fact]
+	public void WorldLocksHoldFromTheMapsFirstFrame()
+	{
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Managers();
+		TakeCans(30);
+		UiScene.Register();
+		ProgressionManager.Instance.ScreenToLoad = ScreenManager.Screens.LevelSelector;
+		Application.LoadLevel("UIScreen");
+		Host.RunSeconds(0.3f);
+		Tap(UiScene.map.worldMapData[1].btnWorld, UiScene.cam);
+		Host.RunFrames(2);
+		Assert.Equal("Beach", Scenes.currentWorld);
+		Assert.Equal(Language.Get("STORE_FAILED"), UiScene.map.popupJerrican.Definition.Text);
+
+		ProgressionManager.Instance.DesertUnlock = true;
+		Scenes.currentWorld = "Desert";
+		ScreenManager before = ScreenManager.Instance;
+		Application.LoadLevel("UIScreen");
+		RunUntil(delegate { return ScreenManager.Instance != before && UiScene.Active == "LevelSelectorScene"; }, 0.1f, "the map");
+		Assert.Equal("Desert", Scenes.currentWorld);
+		Assert.Empty(Host.Exceptions);
+	}
+
 	// Job 8: in a section's level list a locked card does nothing, and tapping an unlocked card loads that level.
 	[Fact]
 	public void TappingALevelCardLoadsThatLevel()
