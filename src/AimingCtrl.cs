@@ -211,7 +211,7 @@ public class AimingCtrl : MonoBehaviour
 
 	public void showTarget(bool show)
 	{
-		oTrajectoryRef.showTarget(false);
+		oTrajectoryRef.showTarget(show);
 	}
 
 }

@@ -21,18 +21,18 @@ public class CameraEffect : MonoBehaviour
 	
 	public void BloodHurt () 
 	{
+		if(oBloodHurt) return;
 		oBloodHurt = Instantiate(refBloodHurt, Vector3.zero, Quaternion.identity) as GameObject;
 		oBloodHurt.transform.parent = transform; 
 		oBloodHurt.transform.localPosition = Vector3.zero; 
-		// The blood overlay stays for 2.5 seconds before the level ends as failed; calling this
-		// again before then spawns a second overlay and schedules a second end.
+		// The blood overlay stays for 2.5 seconds before the level ends as failed; a call while it
+		// shows adds neither a second overlay nor a second end.
 		Invoke("EndLevel", 2.5f);
 	}
 	
 	// Remove the blood effect and end the level as failed
 	void EndLevel ()
 	{ 
-		// Only the most recent overlay is held here, so only that one is destroyed.
 		Destroy(oBloodHurt); 
 		LevelEngine.Instance.EndLevel(false);
 	}

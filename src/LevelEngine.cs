@@ -106,18 +106,17 @@ public class LevelEngine : MonoBehaviour
 		mTimeScore = 0;
 			
 		
-		// GameObject.Find returns null when the object is missing, so .transform throws before the
-		// null checks below can run.
-		Transform r = GameObject.Find("Right_side").transform;
-		Transform left = GameObject.Find("Left_side").transform;
+		// GameObject.Find returns null when the object is missing; that bound then stays at 0.
+		GameObject r = GameObject.Find("Right_side");
+		GameObject left = GameObject.Find("Left_side");
 		
 		// The right-side marker sets the left bound and the left-side marker sets the right bound,
 		// each pulled 0.8 units inward past its marker; swapping them changes StayInBound.
 		if(r!=null)
-		mLeftBound = r.position.x + (0.800f);
+		mLeftBound = r.transform.position.x + (0.800f);
 		
 		if(left!=null)
-		mRightBound = left.position.x - (0.800f);
+		mRightBound = left.transform.position.x - (0.800f);
 		
 	}
 	

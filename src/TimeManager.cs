@@ -44,11 +44,10 @@ public class TimeManager : MonoBehaviour
         {
             currentTime += Time.deltaTime;
 
-            // The leftover fraction is dropped, so each counted second takes a little over one
-            // second; 1.02 s of frames counts as 1 s.
+            // The leftover fraction is kept toward the next second, so no frame time is lost.
             if (currentTime >= 1)
             {
-                currentTime = 0;
+                currentTime -= 1;
 
                 sec++;
                 if (sec >= 60)

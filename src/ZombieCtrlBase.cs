@@ -389,7 +389,6 @@ public abstract class ZombieCtrlBase : MonoBehaviour
         oWalkImpulse    = Vector3.zero;
         vPixelPos       = Vector3.zero;
 
-        Destroy(mainCamera);
         mainCamera = null;
 
         vModifyPos = Vector3.zero;
@@ -1058,7 +1057,7 @@ public abstract class ZombieCtrlBase : MonoBehaviour
 				DynamicTutorialManager.Instance.receiveMessage((int)DynamicTutorialManager.EventsClickLinker.move);
                 if (CurrentActive != ACTIVE_HEAD)
                 {
-                    SM.SetState(STATE_RUN, StateMachine.AnimationMode.Crossfade);
+                    SM.SetState(CurrentActive == ACTIVE_FULL ? STATE_JOG : STATE_RUN, StateMachine.AnimationMode.Crossfade);
                 }
 	        }
 	

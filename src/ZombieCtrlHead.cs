@@ -201,7 +201,7 @@ public class ZombieCtrlHead : ZombieCtrlBase
 					if(!isFindDif)
 					{
 						isFindDif=true;
-						dif=(180-transform.eulerAngles.x)/10;
+						dif=transform.eulerAngles.x/10;
 					}
 					vRoration=transform.eulerAngles;
 					vRoration.x-=dif;

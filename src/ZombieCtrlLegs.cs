@@ -521,6 +521,7 @@ public class ZombieCtrlLegs : ZombieCtrlBase
 					if(mRefRigidBody.velocity.y <= 0)
 					{
 						bDynamicFrictionAltered = false;
+						Destroy(collider.material);
 						collider.material = oPhysmat;
 					}
 				}

@@ -69,7 +69,8 @@ namespace UnityEngine
 		public PhysicMaterial sharedMaterial;
 		PhysicMaterial m_Instance;
 
-		// The first read makes a copy of the shared material for this collider, as in Unity.
+		// The first read makes a copy of the shared material for this collider, as in Unity; a
+		// material set on it is shared again, so the next read copies it anew.
 		public PhysicMaterial material
 		{
 			get
@@ -87,7 +88,7 @@ namespace UnityEngine
 				}
 				return m_Instance;
 			}
-			set { m_Instance = value; sharedMaterial = value; }
+			set { m_Instance = null; sharedMaterial = value; }
 		}
 
 		public Rigidbody attachedRigidbody

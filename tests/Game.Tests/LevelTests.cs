@@ -66,6 +66,18 @@ public class LevelTests : GameTest
 		Assert.False(zombie.ZombieHead.active);
 		Assert.True(zombie.ZombieFull_scriptRef.bIsSelected && zombie.ZombieFull_scriptRef.RefAccessoryLinker.HeadShown);
 		Assert.Equal("Assembled", zombie.ZombieFull_scriptRef.GetStateMachine.GetCurrentState());
+		// Held past the run distance, the whole body jogs: it has no Run state.
+		RunUntil(delegate { return zombie.ZombieFull_scriptRef.GetStateMachine.GetCurrentState() == "Idle"; }, 3f, "the body idle");
+		Input.mousePosition = Camera.main.WorldToScreenPoint(zombie.ZombieFull.transform.position) + new Vector3(300, 0, 0);
+		Input.SetMouseButton(0, true);
+		Host.RunFrames(5);
+		Assert.Equal("Jog", zombie.ZombieFull_scriptRef.GetStateMachine.GetCurrentState());
+		Input.SetMouseButton(0, false);
+		Host.RunFrames(2);
+		// A part that goes leaves the level's camera to the level.
+		Object.Destroy(zombie.ZombieHead);
+		Host.Frame();
+		Assert.NotNull(Camera.main);
 		Assert.Empty(Host.Exceptions);
 	}
 
