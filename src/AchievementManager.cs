@@ -301,6 +301,9 @@ public class AchievementManager : MonoBehaviour {
 		foreach (AbstractAchievement ach in achievementList) {
 			ach.Reset(baseProfileKey);
 		}
+		if (autoFlush) {
+			Flush();
+		}
 	}
 
 	/// <summary>
@@ -333,6 +336,9 @@ public class AchievementManager : MonoBehaviour {
 		Init();
 		foreach (AbstractAchievement ach in achievementList) {
 			ach.Delete(baseProfileKey);
+		}
+		if (autoFlush) {
+			Flush();
 		}
 	}
 	

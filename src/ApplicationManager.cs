@@ -59,7 +59,7 @@ public class ApplicationManager : MonoBehaviour
                 GameObject target = (GameObject)tween_1["target"];
                 if (target == null)
                 {
-                    iTween.tweens.RemoveAt(i);
+                    iTween.tweens.RemoveAt(i--);
                     continue;
                 }
             }
@@ -68,7 +68,8 @@ public class ApplicationManager : MonoBehaviour
 
     void OnDestroy()
     {
-        Instance = null;
+        if (Instance == this)
+            Instance = null;
     }
 
     string sceneID;

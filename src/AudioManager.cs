@@ -131,6 +131,7 @@ public class AudioManager : MonoBehaviour
 	private bool bFadeDownMusic = false;
 	private bool bFadeUpMusic = false;
 	private bool bInFade = false;
+	private bool bSlowMotion = false;
 	
 	// AUDIO SOURCE
 	private AudioSource currentMusicAudioClip;
@@ -744,7 +745,7 @@ public class AudioManager : MonoBehaviour
 				{
 					// ratioFaderSFX is set to zero by stopAllDistraction, which silences loops
 					// started afterwards.
-					sound.volume = MasterListSFX[sound] * ratioFaderSFX;
+					sound.volume = MasterListSFX[sound] * VolumeRatio * ratioFaderSFX;
 				}
 				
 				//Mute Sound
@@ -776,11 +777,16 @@ public class AudioManager : MonoBehaviour
 					{
 						sound.loop = true;
 					}
+					else
+					{
+						sound.loop = false;
+					}
 					
+					sound.gameObject.active = true;
 					sound.Play();
 					if (MasterListSFX.ContainsKey(sound))
 					{
-						sound.volume = MasterListSFX[sound] * ratioFaderSFX;
+						sound.volume = MasterListSFX[sound] * VolumeRatio * ratioFaderSFX;
 						Debug.Log("INSTANCE AFFECTED : " + sound.name);
 					}
 					
@@ -809,6 +815,8 @@ public class AudioManager : MonoBehaviour
 				// Flag VO playing
 				VOPlaying = true;
 				
+				// StopVO deactivates the source once a play is over.
+				sound.gameObject.active = true;
 				sound.Play();
 				StartCoroutine(StopVO(sound));
 			}
@@ -828,6 +836,7 @@ public class AudioManager : MonoBehaviour
 					// Flag VO playing
 					VOPlaying = true;
 					
+					sound.gameObject.active = true;
 					sound.Play();
 					StartCoroutine(StopVO(sound));
 				}
@@ -1023,7 +1032,7 @@ public class AudioManager : MonoBehaviour
 				if (audioclip.loop && audioclip.isPlaying)
 				{
 					Debug.Log("RESUME NAME 1: " + audioclip.name + " / " + MasterListSFX[audioclip]);
-					audioclip.volume = (MasterListSFX[audioclip] * 1f * ratioFaderSFX);
+					audioclip.volume = (MasterListSFX[audioclip] * VolumeRatio * ratioFaderSFX);
 					Debug.Log("RESUME VOLUME 1: " + audioclip.volume);
 				}
 			}
@@ -1035,7 +1044,7 @@ public class AudioManager : MonoBehaviour
 				if (audioclip.loop && audioclip.isPlaying)
 				{
 					Debug.Log("RESUME NAME 2: " + audioclip.name);
-					audioclip.volume = (MasterListSFX[audioclip] * 1f * ratioFaderSFX);
+					audioclip.volume = (MasterListSFX[audioclip] * VolumeRatio * ratioFaderSFX);
 					Debug.Log("RESUME VOLUME 2: " + audioclip.volume);
 				}
 			}
@@ -1193,6 +1202,7 @@ public class AudioManager : MonoBehaviour
 		// Slow Motion Sound tweaks
 		if (Time.timeScale < 0.9f && Time.timeScale > 0.1f)
 		{//Slow motion on
+			bSlowMotion = true;
 			
 			//Fix for audio pitch issue with slow motion
 			foreach (AudioSource audioclip in MasterListMusic.Keys)
@@ -1214,6 +1224,17 @@ public class AudioManager : MonoBehaviour
 			foreach (AudioSource audioclip in TempListVO.Keys)
 			{
 				audioclip.pitch = Time.timeScale + 0.2f;
+			}
+		}
+		else if (bSlowMotion && Time.timeScale >= 0.9f)
+		{//Slow motion off: back to the normal pitch
+			bSlowMotion = false;
+			foreach (System.Collections.Generic.Dictionary<AudioSource, float> list in new System.Collections.Generic.Dictionary<AudioSource, float>[] { MasterListMusic, MasterListSFX, TempListSFX, MasterListVO, TempListVO })
+			{
+				foreach (AudioSource audioclip in list.Keys)
+				{
+					audioclip.pitch = 1f;
+				}
 			}
 		}
 	}
@@ -1394,12 +1415,12 @@ public class AudioManager : MonoBehaviour
 		Debug.Log("FadeUpAllSound");
 		foreach (AudioSource audioclip in MasterListVO.Keys)
 		{
-			// Sets a flat 1 rather than restoring authored volumes.
-			audioclip.volume = 1f;
+			// Back to the authored volumes at the user's volume, as ChangeVolumeSFX sets them.
+			audioclip.volume = MasterListVO[audioclip] * VolumeRatio * ratioFaderSFX;
 		}
 		foreach (AudioSource audioclip in MasterListSFX.Keys)
 		{
-			audioclip.volume = 1f;
+			audioclip.volume = MasterListSFX[audioclip] * VolumeRatio * ratioFaderSFX;
 		}
 	}
 	#endregion

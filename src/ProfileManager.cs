@@ -88,7 +88,7 @@ public class ProfileManager : MonoBehaviour
 
 	private void OnApplicationPause(bool bPause )
 	{
-		if (!bPause)
+		if (bPause)
 		{
 			SaveGame();
 		}

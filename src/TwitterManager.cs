@@ -26,7 +26,8 @@ public class TwitterManager : MonoBehaviour
     }
     void OnDestroy()
     {
-        mInstance = null;
+        if (mInstance == this)
+            mInstance = null;
     }
     void Start()
 	{

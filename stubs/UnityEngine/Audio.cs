@@ -57,8 +57,10 @@ namespace UnityEngine
 			set { m_Offset = value; m_StartedAt = Engine.realtime; }
 		}
 
+		// Like Unity, a source on an inactive object does not play.
 		public void Play()
 		{
+			if (!gameObject.active) return;
 			if (m_Playing && !isPlaying) m_Offset = 0f;
 			m_Playing = true;
 			m_StartedAt = Engine.realtime;

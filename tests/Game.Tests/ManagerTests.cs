@@ -65,6 +65,59 @@ public class ManagerTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
+	// AudioManager: a voice plays again after its first play, a one-shot of a sound once looped plays once, and the pitch comes back after a slow motion.
+	[Fact]
+	public void SoundsPlayAgainOnceAndAtTheirPitch()
+	{
+		Managers();
+		AudioManager audio = AudioManager.Instance;
+		audio.PlayVO(AudioManager.SoundID.VO_ZOMBIE_IDLE, Vector3.zero, AudioManager.SoundCategories.VO_ZOMBIE);
+		Host.RunSeconds(3f);
+		audio.PlayVO(AudioManager.SoundID.VO_ZOMBIE_IDLE, Vector3.zero, AudioManager.SoundCategories.VO_ZOMBIE);
+		Assert.True(Sound(AudioManager.SoundID.VO_ZOMBIE_IDLE).isPlaying);
+
+		audio.PlayLoopSFX(AudioManager.SoundID.SFX_ZOMB_BRAINMOVE, AudioManager.SoundCategories.SFX_ZOMBIE_MOVEMENTS);
+		audio.StopLoopSFX(AudioManager.SoundID.SFX_ZOMB_BRAINMOVE, AudioManager.SoundCategories.SFX_ZOMBIE_MOVEMENTS);
+		audio.PlayOnceSFX(AudioManager.SoundID.SFX_ZOMB_BRAINMOVE, AudioManager.SoundCategories.SFX_ZOMBIE_MOVEMENTS, false, 0f);
+		Host.RunSeconds(3f);
+		Assert.False(Sound(AudioManager.SoundID.SFX_ZOMB_BRAINMOVE).isPlaying);
+
+		Time.timeScale = 0.5f;
+		Host.Frame();
+		Time.timeScale = 1f;
+		Host.Frame();
+		Assert.Equal(1f, Sound(AudioManager.SoundID.MUS_1).pitch);
+	}
+
+	// AudioManager: with the sound volume lowered, loops and one-shots start at it, and loops resumed after the pause menu and the fade up of a level start come back to it.
+	[Fact]
+	public void SoundsKeepTheVolumeTheUserChose()
+	{
+		Managers();
+		AudioManager audio = AudioManager.Instance;
+		audio.ChangeVolumeSFX(0.5f);
+		audio.PlayLoopSFX(AudioManager.SoundID.SFX_CRATESLIDE, AudioManager.SoundCategories.SFX_BG);
+		audio.PlayOnceSFX(AudioManager.SoundID.SFX_LEVER, AudioManager.SoundCategories.SFX_BG, false, 0f);
+		Assert.Equal(0.5f, Sound(AudioManager.SoundID.SFX_CRATESLIDE).volume);
+		Assert.Equal(0.5f, Sound(AudioManager.SoundID.SFX_LEVER).volume);
+		audio.MuteAllLoopSFX();
+		audio.ResumeAllLoopSFX();
+		Assert.Equal(0.5f, Sound(AudioManager.SoundID.SFX_CRATESLIDE).volume);
+		audio.FadeDownAllSound();
+		audio.FadeUpAllSound();
+		Assert.Equal(0.5f, Sound(AudioManager.SoundID.SFX_LEVER).volume);
+		Assert.Equal(0.5f, Sound(AudioManager.SoundID.VO_ZOMBIE_WALK).volume);
+	}
+
+	// ApplicationManager: a second manager object that comes with a scene goes, and the first stays the one Instance gives.
+	[Fact]
+	public void ASecondManagerGoesAndTheFirstStays()
+	{
+		GameObject managers = Managers();
+		Managers();
+		Assert.Same(managers.GetComponent<ApplicationManager>(), ApplicationManager.Instance);
+	}
+
 	// Job 30: the persistent managers open the analytics session with the Android key and close it when they go.
 	[Fact]
 	public void AnalyticsSessionOpensWithTheManagersAndClosesWithThem()

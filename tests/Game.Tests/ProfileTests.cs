@@ -4,7 +4,7 @@ using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public class ProfileTests : GameTest
 {
-	// Job 2: what the player has is saved on quit and loaded at the next start; a profile saved by another version is wiped.
+	// Job 2: what the player has is saved on quit and on going to the background, and loaded at the next start; a profile saved by another version is wiped.
 	[Fact]
 	public void ProfileIsSavedLoadedAndWipedWhenFromAnotherVersion()
 	{
@@ -19,13 +19,20 @@ public class ProfileTests : GameTest
 		Host.Quit();
 
 		Restart();
-		Managers();
+		GameObject managers = Managers();
 		progress = ProgressionManager.Instance;
 		Assert.Equal(250, progress.MoneyDataInfo.BrainMoney);
 		Assert.True(progress.DesertUnlock);
 		Assert.True(progress.GetLevelComplete(3));
 		Assert.True(progress.GetCollectable(2, 3));
 		Assert.Equal("HatBomb", AccessoryManager.Instance.ActiveHat.mName);
+		progress.MoneyDataInfo.BrainMoney = 300;
+		managers.SendMessage("OnApplicationPause", true);
+
+		Restart();
+		Managers();
+		progress = ProgressionManager.Instance;
+		Assert.Equal(300, progress.MoneyDataInfo.BrainMoney);
 		PlayerPrefs.SetInt("01335_0AP_", 1004);
 		PlayerPrefs.Flush();
 
