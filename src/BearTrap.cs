@@ -94,6 +94,7 @@ public class BearTrap : MonoBehaviour
 			positionToKill = transform.position;
 			
 			collider.transform.position = positionToKill;
+			oPlayer = collider.gameObject;
 			
 			if (partToKill == ZombieCtrlBase.ACTIVE_HEAD)
 				SM.SetState(STATE_DESACTIVATE, StateMachine.AnimationMode.Play);

@@ -101,7 +101,7 @@ public class ChainSaw : MonoBehaviour
 			if (aToAim.Count == 0)
 				isPlayerInRange = false;
 			
-			if (AudioManager.Instance)
+			if (!isPlayerInRange && AudioManager.Instance)
 			{
 				AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_CHSAW_IDLEREV, AudioManager.SoundCategories.SFX_BG);
 				AudioManager.Instance.PlayLoopSFX(AudioManager.SoundID.SFX_CHSAW_IDLE, AudioManager.SoundCategories.SFX_BG);
@@ -145,6 +145,15 @@ public class ChainSaw : MonoBehaviour
 				{
 					// break rend conflit
 					aToAim.Remove(o);
+					if (aToAim.Count == 0)
+					{
+						isPlayerInRange = false;
+						if (AudioManager.Instance)
+						{
+							AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_CHSAW_IDLEREV, AudioManager.SoundCategories.SFX_BG);
+							AudioManager.Instance.PlayLoopSFX(AudioManager.SoundID.SFX_CHSAW_IDLE, AudioManager.SoundCategories.SFX_BG);
+						}
+					}
 					break;
 				}
 			}

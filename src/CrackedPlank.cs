@@ -193,6 +193,7 @@ public class CrackedPlank : MonoBehaviour
 		oListItem = null;
 		
 		// Break the plank
+		isBroken = true;
 		BreakPlank();
 	}
 }

@@ -189,7 +189,8 @@ public class Dog:  MonoBehaviour {
             }
             else if (bRunSndAtPlay == true)
             {
-                AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_DOGATTACK, AudioManager.SoundCategories.SFX_BG);
+                if (AudioManager.Instance)
+                    AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_DOGATTACK, AudioManager.SoundCategories.SFX_BG);
                 bRunSndAtPlay = false;
             }
 

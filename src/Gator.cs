@@ -20,6 +20,7 @@ public class Gator:  MonoBehaviour {
 	
 	private bool collideWithObstacle;
 	private bool zombieDead;
+	private bool isDead;
 	
 	//Timers
 	private Timer idleTimer = new Timer();
@@ -126,8 +127,8 @@ public class Gator:  MonoBehaviour {
         }
         else if (bRunSndAtPlay == true)
         {
-            // AudioManager.Instance is not checked on this path, unlike the start path.
-            AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_CROCATTACK, AudioManager.SoundCategories.SFX_BG);
+            if (AudioManager.Instance)
+                AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_CROCATTACK, AudioManager.SoundCategories.SFX_BG);
             bRunSndAtPlay = false;
         }
 		
@@ -136,8 +137,9 @@ public class Gator:  MonoBehaviour {
         _rigidbody.velocity = direction * speed;
 		_rigidbody.AddForce( 0, -600.0f, 0 );
 
-        // Snaps the model to face +x or -x. A zero x faces -x.
-        dogModel.transform.eulerAngles = new Vector3(0, (direction.x > 0) ? 90 : -90, 0);
+        // Snaps the model to face +x or -x. A zero x keeps the facing it has.
+        if (direction.x != 0)
+            dogModel.transform.eulerAngles = new Vector3(0, (direction.x > 0) ? 90 : -90, 0);
 	}
 	
 	private void OnDestroy(){
@@ -269,11 +271,12 @@ public class Gator:  MonoBehaviour {
 
     public void Kill()
     {
+        if (isDead) return;
+        isDead = true;
         LevelEngine.Instance.KillDog();
 
         Vector3 pos = transform.position;
-        // z = -25 moves the gator out of the gameplay plane instead of destroying it. Calling Kill
-        // again calls KillDog again.
+        // z = -25 moves the gator out of the gameplay plane instead of destroying it.
         pos.z = -25f;
 
         transform.position = pos;

@@ -16,7 +16,8 @@ public class HandStarter : MonoBehaviour {
 	}
 	
 	private void OnTriggerEnter(Collider HandStarter){
-		playHand();
+		if(!IsInvoking("playHand"))
+			playHand();
 	}
 	void playHand(){
 		// -1 marks the sequence as finished, so later trigger entries only try the sound, which is

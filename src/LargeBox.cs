@@ -240,7 +240,8 @@ public class LargeBox : MonoBehaviour
 			{
 				oColl.gameObject.GetComponent<LargeBox>().Explode();
 				// PRI-21: Added playing of break sound for large wood box that breaks when impact
-            	AudioManager.Instance.PlayOnceSFX(AudioManager.SoundID.SFX_BOARDBREAK, AudioManager.SoundCategories.SFX_BG, false, 0.0f);
+				if (AudioManager.Instance)
+            		AudioManager.Instance.PlayOnceSFX(AudioManager.SoundID.SFX_BOARDBREAK, AudioManager.SoundCategories.SFX_BG, false, 0.0f);
 			}
 		}
 	}

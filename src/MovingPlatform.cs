@@ -42,6 +42,7 @@ public class MovingPlatform : MonoBehaviour
 	private void Start()
 	{
 		mTransform = transform;
+		oldPosition = mTransform.position;
 		
 		// Only non-platform instances move on their own; the flag is tested in Start and Update
 		// alike.

@@ -29,7 +29,7 @@ public class MovingRopeAudio : MonoBehaviour {
                 // plays once.
                 bSfxIsPlayed = true;
             }
-            else
+            else if (!(nAngle > 0 && nAngle < 0.02))
             {
                 bSfxIsPlayed = false;
             }

@@ -206,7 +206,7 @@ public class Stomper : MonoBehaviour
 		}
 		// This runs even while the stomper is deactivated, so all loop sounds stop once the level
 		// is over.
-		if(LevelEngine.Instance.IsLevelOver)
+		if(LevelEngine.Instance.IsLevelOver && AudioManager.Instance)
 		{
 			AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_STOMPERUP, AudioManager.SoundCategories.SFX_BG);
 			AudioManager.Instance.StopAllLoopSFX();

@@ -90,6 +90,11 @@ public class Switch : MonoBehaviour
 		// Invoke by name.
 		if( !activateOnStart )
 			OffCall();
+		else
+		{
+			IsOn = true;
+			OnCall();
+		}
     }
 	
 	public void showPopup( bool bShow )

@@ -75,6 +75,8 @@ public class TNTBarrel : MonoBehaviour {
 
     void OnDestroy()
     {
+        if (bSlideSndAtPlay && AudioManager.Instance)
+            AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_CRATESLIDE, AudioManager.SoundCategories.SFX_BG);
         refExplosion = null;
         refBarrel = null;
         oExplosion = null;
@@ -202,7 +204,7 @@ public class TNTBarrel : MonoBehaviour {
         }
 
         //Modify sound for velocity
-        if (refBarrel != null)
+        if (refBarrel != null && bSlideSndAtPlay)
         {
             // Below 0.5 units per second the loop keeps running but is silent.
             if (Mathf.Abs(refBarrel.rigidbody.velocity.x) >= 0.5 && bSlideSndAtPlay)

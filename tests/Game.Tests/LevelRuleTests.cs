@@ -33,16 +33,20 @@ public class LevelRuleTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Switch: the lever bubble shows only for the body carrying the torso within reach, and a second pull closes the door again.
+	// Switch: the lever bubble shows only for the body carrying the torso within reach, and a second pull closes the door again;
+	// a lever set on at start has its door open from the start, and its first pull closes it.
 	[Fact]
 	public void TheLeverAnswersOnlyTheTorsoInReachAndTogglesTheDoor()
 	{
 		Managers();
-		Switch lever = null;
-		LevelScene.Register("Beach03", delegate { lever = LevelScene.Lever(1); });
+		Switch lever = null, on = null;
+		LevelScene.Register("Beach03", delegate { lever = LevelScene.Lever(1); on = LevelScene.Lever(-4); on.activateOnStart = true; });
 		LevelScene.Play("Beach", 3);
 		GameObject bubble = lever.transform.Find("LeverActivationPopup/Bulle/btnHelp").gameObject;
 		StateMachine door = lever.oToActivate[1].GetComponent<StateMachine>();
+		StateMachine onDoor = on.oToActivate[1].GetComponent<StateMachine>();
+		Assert.True(on.IsOn);
+		Assert.Equal("Idle_Open", onDoor.GetCurrentState());
 		CharacterSwitcher zombie = CharacterSwitcher.Instance;
 		RunUntil(delegate { return bubble.active; }, 3f, "the lever bubble");
 		Tap(bubble, Camera.main);
@@ -59,6 +63,12 @@ public class LevelRuleTests : GameTest
 		Tap(bubble, Camera.main);
 		Assert.False(lever.IsOn);
 		RunUntil(delegate { return door.GetCurrentState() == "Idle_Close"; }, 3f, "the door closed");
+		zombie.ZombieFull.transform.position = on.transform.position;
+		bubble = on.transform.Find("LeverActivationPopup/Bulle/btnHelp").gameObject;
+		RunUntil(delegate { return bubble.active; }, 3f, "the bubble of the lever set on");
+		Tap(bubble, Camera.main);
+		Assert.False(on.IsOn);
+		RunUntil(delegate { return onDoor.GetCurrentState() == "Idle_Close"; }, 3f, "its door closed");
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -85,6 +95,102 @@ public class LevelRuleTests : GameTest
 		}
 		Assert.False(plate.IsOn);
 		Assert.Empty(Host.Exceptions);
+	}
+
+	// ChainSaw, TNTBarrel, MovingRopeAudio: the saw's rev stops when the last piece in it is gone without leaving, a barrel's slide
+	// stops when it explodes, and a rope swings its sound once per pass through the bottom.
+	[Fact]
+	public void TheSawTheBarrelAndTheRopeSoundOnlyWhileTheyShould()
+	{
+		Managers();
+		ChainSaw saw = null;
+		TNTBarrel tnt = null;
+		GameObject rope = null;
+		LevelScene.Register("Bayou02", delegate
+		{
+			saw = LevelScene.Go("ChainSaw", null, 3, 0, 0).AddComponent<ChainSaw>();
+			saw.chainSaw = LevelScene.Go("Blade", saw.gameObject, 0, 1, 0);
+			saw.aim = LevelScene.Go("Aim", saw.gameObject, 0, 1, 0);
+			saw.animContainer = LevelScene.Go("Model", saw.gameObject, 0, 0, 0);
+			LevelScene.Clips(saw.animContainer, 1f, "Vibration", "Idle");
+			GameObject barrel = LevelScene.Go("TNTBarrel", null, 6, 0, 0);
+			barrel.AddComponent<Rigidbody>();
+			tnt = LevelScene.Go("TNTBarrel", barrel, 0, 0, 0).AddComponent<TNTBarrel>();
+			tnt.refBarrel = barrel;
+			tnt.refExplosion = Host.Prefab(delegate { return new GameObject("Explosion"); });
+			rope = LevelScene.Go("Rope", null, -6, 4, 0);
+			rope.transform.rotation = Quaternion.Euler(10, 0, 0);
+			rope.AddComponent<MovingRopeAudio>();
+		});
+		LevelScene.Play("Bayou", 2);
+		CharacterSwitcher zombie = CharacterSwitcher.Instance;
+		saw.SendMessage("OnTriggerEnter", zombie.ZombieFull_scriptRef.collider);
+		Host.Frame();
+		Assert.True(Sound(AudioManager.SoundID.SFX_CHSAW_IDLEREV).isPlaying);
+		Tap(zombie.Zombiebtn_Legs, Camera.main);
+		Tap(zombie.oLinker_Ref_2.gameObject, Camera.main);
+		Assert.False(zombie.ZombieFull.active);
+		Assert.Equal("Idle", saw.GetComponent<StateMachine>().GetCurrentState());
+		Assert.False(Sound(AudioManager.SoundID.SFX_CHSAW_IDLEREV).isPlaying);
+		Assert.True(Sound(AudioManager.SoundID.SFX_CHSAW_IDLE).isPlaying);
+
+		for (int step = 0; step < 2; step++)
+		{
+			tnt.refBarrel.transform.position += Vector3.right * 0.1f;
+			if (step == 1) tnt.Explode();
+			Host.Frame();
+			Assert.True(step == 1 || Sound(AudioManager.SoundID.SFX_CRATESLIDE).isPlaying);
+		}
+		Host.Frame();
+		Assert.False(Sound(AudioManager.SoundID.SFX_CRATESLIDE).isPlaying);
+
+		AudioSource swing = Sound(AudioManager.SoundID.SFX_ROPESWING);
+		for (int pass = 0; pass < 2; pass++)
+		{
+			rope.transform.rotation = Quaternion.Euler(2, 0, 0);
+			Host.Frame();
+			Assert.True(swing.isPlaying);
+			swing.Stop();
+			Host.RunFrames(3);
+			Assert.False(swing.isPlaying);
+			rope.transform.rotation = Quaternion.Euler(10, 0, 0);
+			Host.Frame();
+		}
+		Assert.Empty(Host.Exceptions);
+	}
+
+	// Gator, in a scene with no audio manager: seen while its alert plays, the zombie stays in sight, so the gator runs at it, then it
+	// stops running once the zombie is gone.
+	[Fact]
+	public void TheGatorKeepsTheZombieInSightAndStopsRunningWithNoAudioManager()
+	{
+		Gator gator = null;
+		GameObject zombie = null;
+		Host.Build(delegate
+		{
+			GameObject floor = LevelScene.Go("Floor", null, 0, -1, 0);
+			floor.tag = "Floor";
+			floor.AddComponent<BoxCollider>().size = new Vector3(20, 1, 1);
+			GameObject go = LevelScene.Go("Gator", null, 0, 0, 0);
+			go.AddComponent<Rigidbody>();
+			LevelScene.Clips(LevelScene.Go("Gator", go, 0, 0, 0), 1f, "CatchZombie", "Alerted", "Angry", "Walk", "Run");
+			gator = go.AddComponent<Gator>();
+			gator.patrolDirection = Vector3.right;
+			gator.agressiveCooldownTime = 1f;
+			zombie = LevelScene.Go("Zombie", null, 0.6f, 0, 0);
+			zombie.tag = "Player";
+			zombie.AddComponent<BoxCollider>();
+		});
+		Animation model = gator.transform.Find("Gator").animation;
+		RunUntil(delegate { return model.IsPlaying("Run"); }, 2f, "the gator's run");
+		zombie.active = false;
+		RunUntil(delegate { return model.IsPlaying("Walk"); }, 2f, "the gator's walk");
+		Assert.Empty(Host.Exceptions);
+	}
+
+	static AudioSource Sound(AudioManager.SoundID id)
+	{
+		return AudioManager.Instance.getSoundByID(id);
 	}
 
 	// LevelEngine.EndLevel and the collectable slots: a can counts only on a win, in the level's own slot, and stays taken on the next visit.

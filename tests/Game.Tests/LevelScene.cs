@@ -130,13 +130,14 @@ public static class LevelScene
 
 	/// <summary>
 	/// A lever of the level, whose switch (returned) drives the lever's handle and a door 5 further
-	/// right, for the test's mechanics.
+	/// right, for the test's mechanics. It starts off: the switch's start turns the handle to the back.
 	/// </summary>
 	public static Switch Lever(float x)
 	{
 		GameObject go = Go("Lever", null, x, 0, 0);
 		Clips(go, 1f, "FullBack2Front", "FullFront2Back", "TorsolBack2Front", "TorsolFront2Back", "IdleBack", "IdleFront");
 		Lever handle = go.AddComponent<Lever>();
+		handle.positionStart = global::Lever.POSITION.FRONT;
 		GameObject popup = Go("LeverActivationPopup", go, 0, 4, -5);
 		GameObject help = Go("btnHelp", Go("Bulle", popup, 0, 0, 0), 0, 0, 0);
 		help.AddComponent<BoxCollider>();
@@ -144,7 +145,6 @@ public static class LevelScene
 		GameObject door = Go("Door", null, x + 5, 0, 0);
 		Clips(Go("DoorSingle", door, 0, 0, 0), 1f, "Idle_Close", "Idle_Open", "Open", "Closing");
 		Switch lever = go.AddComponent<Switch>();
-		lever.activateOnStart = true;
 		lever.oToActivate = new MonoBehaviour[] { handle, door.AddComponent<DoorSingle>() };
 		return lever;
 	}
