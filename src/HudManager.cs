@@ -620,7 +620,7 @@ public class HudManager : MonoBehaviour {
 	public void HidePopupTime ()
 	{
 		LevelEngine.Instance.IsPause = false;
-		popupBrain.Hide();
+		popupTime.Hide();
 	}
 	
 	public void ConfirmGetBrain ()

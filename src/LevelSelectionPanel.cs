@@ -46,8 +46,6 @@ public class LevelSelectionPanel : PanelManager
 
     public override void Update()
     {
-        base.Update();
-		
 		// Records the camera size once, the first time it is not 10. Init restores this value when
 		// it rebuilds the list.
 		if( mb_isStart == false && Camera.mainCamera.orthographicSize != 10 )

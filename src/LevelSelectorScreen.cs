@@ -816,11 +816,11 @@ public class LevelSelectorScreen : AbstractScreen
 			if(ProgressionManager.Instance.SectionDataList[j].Name.IndexOf(i+"-") != -1 && !ProgressionManager.Instance.SectionDataList[j].SectionFullCompleted)
 			{
 				bAllComplete = false;
-				if(!ProgressionManager.Instance.SectionDataList[j].WorldFullCompletedVisualyShow)
-				{
-					ProgressionManager.Instance.SectionDataList[j].WorldFullCompletedVisualyShow = true;
-					bShow	= true;
-				}
+			}
+			else if(ProgressionManager.Instance.SectionDataList[j].Name.IndexOf(i+"-") != -1 && !ProgressionManager.Instance.SectionDataList[j].WorldFullCompletedVisualyShow)
+			{
+				ProgressionManager.Instance.SectionDataList[j].WorldFullCompletedVisualyShow = true;
+				bShow	= true;
 			}					
 		}
 		
@@ -830,11 +830,11 @@ public class LevelSelectorScreen : AbstractScreen
 			if(ProgressionManager.Instance.SectionDataList[j].Name.IndexOf(i+"-") != -1 && !ProgressionManager.Instance.SectionDataList[j].SectionPerfect)
 			{
 				bAllPerfect = false;
-				if(!ProgressionManager.Instance.SectionDataList[j].WorldPerfectVisualyShow)
-				{
-					ProgressionManager.Instance.SectionDataList[j].WorldPerfectVisualyShow = true;
-					bShowPerfect	= true;
-				}
+			}
+			else if(ProgressionManager.Instance.SectionDataList[j].Name.IndexOf(i+"-") != -1 && !ProgressionManager.Instance.SectionDataList[j].WorldPerfectVisualyShow)
+			{
+				ProgressionManager.Instance.SectionDataList[j].WorldPerfectVisualyShow = true;
+				bShowPerfect	= true;
 			}					
 		}
 		

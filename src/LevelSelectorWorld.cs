@@ -113,6 +113,7 @@ public class LevelSelectorWorld : MonoBehaviour
 		mPageList = null;
     	mDotSelector = null;
 		mRefTr = null;
+		Destroy(mContainerPanels);
 		mContainerPanels = null;
 		mContainerTransform = null;
 
@@ -157,6 +158,7 @@ public class LevelSelectorWorld : MonoBehaviour
 		
 		mActiveTuto = new List<Transform>();
 		mActiveDotSelect = new List<TutorialSelectorDot>();
+		enabled = true;
 	
 		
         for (int i = 0; i < mPageList.Count; i++)
@@ -205,12 +207,13 @@ public class LevelSelectorWorld : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only destroys the clones; the lists keep the destroyed entries until ShowTutorial replaces
-	/// them.
+	/// Destroys the clones and stops Update; the lists keep the destroyed entries until
+	/// ShowTutorial replaces them and starts Update again.
 	/// </summary>
 	public void HideTutorial()
 	{
 		Debug.Log("HideTutorial");
+		enabled = false;
 		
 		for (int i = 0; i < mActiveTuto.Count; i++)
         {

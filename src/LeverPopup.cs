@@ -85,6 +85,7 @@ public class LeverPopup : MonoBehaviour
 	
 	private void OnMouseOut()
 	{
+		CharacterSwitcher.Instance.isBubbleClick = false;
 		CharacterSwitcher.Instance.setLinkMouseDown(false);
 		
 		bMouseIsDown = false;

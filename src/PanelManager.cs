@@ -228,7 +228,7 @@ public class PanelManager : AbstractScreen {
 		float distance = 12000;
 		int targetIndex = -1;
 		
-		for(int ii = 0 ; ii < aPanelTR.Length ; ii++) {
+		for(int ii = 0 ; aPanelTR != null && ii < aPanelTR.Length ; ii++) {
 			if(Mathf.Abs(aPanelTR[ii].position.x) < distance) {
 				distance = Mathf.Abs(aPanelTR[ii].position.x);
 				targetIndex = ii;

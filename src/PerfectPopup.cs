@@ -82,6 +82,7 @@ public class PerfectPopup : MonoBehaviour {
 		{
 			isShow = true;
 			isPerfect = true;
+			currentTime = 0f;
 
 			iTweenEffectFade.Clear();
 			iTweenEffectMove.Clear();
@@ -171,8 +172,7 @@ public class PerfectPopup : MonoBehaviour {
 		}
 		set
 		{
-			// Whatever value is assigned, the setter always stores true.
-			isPerfect = true;
+			isPerfect = value;
 		}
 	}
 }

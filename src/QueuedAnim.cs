@@ -117,7 +117,7 @@ public class QueuedAnim : MonoBehaviour {
 		v.z = 1;
 		oNew.transform.localScale = v;
 		Quaternion q = transform.localRotation;
-		q.y = 180.0f;
+		q = Quaternion.Euler(q.eulerAngles.x, 180.0f, q.eulerAngles.z);
 		oNew.transform.localRotation = q;
 		Vector3 p = transform.position;
 		p.x = 62;

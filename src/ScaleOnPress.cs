@@ -20,9 +20,13 @@ public class ScaleOnPress : MonoBehaviour
 	private Hashtable itweenEffect = new Hashtable();
 	private bool isPress;
 	
-	void Start()
+	void Awake()
 	{
 		scaleFromValue = transform.localScale;
+	}
+	
+	void Start()
+	{
 		if(isHud) {
 			oCamera = HudManager.Instance.hudCamera;
 		} else if(oCamera == null) {
@@ -110,8 +114,8 @@ public class ScaleOnPress : MonoBehaviour
 	
 	private void QuickRelease() {
 		iTween.Stop(gameObject);
- 		// Resets the scale to one, not to the scale recorded in Start.
- 		gameObject.transform.localScale = Vector3.one;
+ 		// Resets the scale to the one recorded in Awake, which runs before this first OnEnable.
+ 		gameObject.transform.localScale = scaleFromValue;
 	}
 	
 	

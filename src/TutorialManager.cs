@@ -225,7 +225,7 @@ public class TutorialManager : MonoBehaviour {
 
 		
 		// A back button exists only inside a level, and only when LevelEngine is present. Without
-		// one, the single-page mode below dereferences the null mActiveBack.
+		// one, the single-page mode is still closed by a tap on the background.
 		mActiveBack = null;
 		if( LevelEngine.Instance )
 		{
@@ -242,6 +242,10 @@ public class TutorialManager : MonoBehaviour {
 			}
 
 			
+		}
+		else if( !bOtherVisible )
+		{
+			EventManager.Instance.AddEvent( mActiveBG, EventManager.InputType.ON_RELEASE, this, "HideTutorial", null, hudCamera );
 		}
 		
 		mActiveTuto 		= new List<Transform>();
@@ -330,7 +334,10 @@ public class TutorialManager : MonoBehaviour {
 				}
 				mActiveDotSelect[ i ].gameObject.SetActiveRecursively( false );
 			}
-			mActiveBack.gameObject.SetActiveRecursively( false );
+			if( mActiveBack )
+			{
+				mActiveBack.gameObject.SetActiveRecursively( false );
+			}
 		}
 	}
 	

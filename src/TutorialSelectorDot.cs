@@ -19,6 +19,7 @@ public class TutorialSelectorDot : MonoBehaviour
 	
 	private void OnDestroy()
 	{
+		Destroy( mRefMaterial );
 		mRefMaterial = null;
 		mRefGO = null;
 	}

@@ -83,7 +83,7 @@ public class LevelTests : GameTest
 
 	Switch lever;
 
-	// Job 11: with the zombie by a lever, a tap on the lever's bubble pulls it and the door it drives opens.
+	// Job 11: with the zombie by a lever, a tap on the lever's bubble pulls it and the door it drives opens; a press on the bubble let go off it leaves the zombie free to walk.
 	[Fact]
 	public void ALeverOpensADoor()
 	{
@@ -92,6 +92,20 @@ public class LevelTests : GameTest
 		LevelScene.Play("Beach", 3);
 		GameObject bubble = lever.transform.Find("LeverActivationPopup/Bulle/btnHelp").gameObject;
 		RunUntil(delegate { return bubble.active; }, 3f, "the lever bubble");
+		Input.mousePosition = Camera.main.WorldToScreenPoint(bubble.transform.position);
+		Input.SetMouseButton(0, true);
+		Host.Frame();
+		Input.mousePosition += new Vector3(0, 300, 0);
+		Host.Frame();
+		Input.SetMouseButton(0, false);
+		Host.Frame();
+		Assert.False(lever.IsOn);
+		Input.mousePosition = Camera.main.WorldToScreenPoint(CharacterSwitcher.Instance.ZombieFull.transform.position) + new Vector3(300, 0, 0);
+		Input.SetMouseButton(0, true);
+		Host.RunFrames(5);
+		Assert.Equal("Jog", CharacterSwitcher.Instance.ZombieFull_scriptRef.GetStateMachine.GetCurrentState());
+		Input.SetMouseButton(0, false);
+		RunUntil(delegate { return CharacterSwitcher.Instance.ZombieFull_scriptRef.GetStateMachine.GetCurrentState() == "Idle"; }, 3f, "the body idle");
 		Tap(bubble, Camera.main);
 		Assert.True(lever.IsOn);
 		ZombieCtrlFull zombie = CharacterSwitcher.Instance.ZombieFull_scriptRef;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -81,6 +82,43 @@ public class MenuTests : GameTest
 		TutorialSelectorDot[] dots = UiScene.tutorial.GetComponentsInChildren<TutorialSelectorDot>();
 		Assert.Equal(Color.red, dots[1].renderer.material.color);
 		Assert.Equal(Color.white, dots[0].renderer.material.color);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	// TutorialManager: the move tutorial shown outside a level, with no back button, is set up and closes on a tap of its background.
+	[Fact]
+	public void TheMoveTutorialOutsideALevelClosesOnATap()
+	{
+		Managers();
+		UiScene.Open(ScreenManager.Screens.HowTo);
+		UiScene.tutorial.ForceKillTutorial();
+		UiScene.tutorial.mPageList.Add(UiScene.tutorial.mPageList[0]);
+		UiScene.tutorial.ShowTutorial(HudManager.HELP_TYPE.Tutorial_Move, UiScene.cam);
+		Host.Frame();
+		Tap(TutorialBackground(), UiScene.cam);
+		Assert.False(UiScene.tutorial.getTutoShow());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	// LevelSelectorWorld: a page carousel destroyed within its scene takes its pages with it.
+	[Fact]
+	public void ADestroyedCarouselTakesItsPagesWithIt()
+	{
+		GameObject page = Host.Prefab(delegate { return new GameObject("Page").AddComponent<StyleSheet>().gameObject; });
+		GameObject dot = Host.Prefab(delegate { GameObject go = new GameObject("Dot"); go.AddComponent<MeshRenderer>(); go.AddComponent<StyleSheet>(); go.AddComponent<TutorialSelectorDot>(); return go; });
+		LevelSelectorWorld carousel = null;
+		Host.Build(delegate
+		{
+			carousel = new GameObject("Carousel").AddComponent<LevelSelectorWorld>();
+			carousel.mPageList = new List<GameObject> { page, page };
+			carousel.mDotSelector = dot;
+			carousel.mRefTr = carousel.transform;
+		});
+		carousel.ShowTutorial(HudManager.HELP_TYPE.none);
+		Host.Frame();
+		Object.Destroy(carousel.gameObject);
+		Host.Frame();
+		Assert.Null(GameObject.Find("containerPanels"));
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -56,7 +56,7 @@ public class PauseTests : LevelPlayTest
 		return HudManager.Instance.TimePopupRef.gameObject.active;
 	}
 
-	// Job 18: the zombie left idle gets the popup every minute, resumed; when the time score runs out (150 s) it comes again, and Replay plays the level anew.
+	// Job 18: the popup hidden by the HUD goes and the level runs; the zombie left idle gets the popup every minute, resumed; when the time score runs out (150 s) it comes again, and Replay plays the level anew.
 	[Fact]
 	public void TheTimePopupComesWhenTheTimeScoreRunsOut()
 	{
@@ -66,6 +66,10 @@ public class PauseTests : LevelPlayTest
 		float start = Time.time;
 		LevelScene.Started();
 		TimePopup popup = HudManager.Instance.TimePopupRef;
+		HudManager.Instance.ShowPopupTime();
+		HudManager.Instance.HidePopupTime();
+		Assert.False(TimePopupShown());
+		Assert.True(HudManager.Instance.btnPause.active);
 		for (int i = 0; i < 2; i++)
 		{
 			RunUntil(TimePopupShown, 70f, "the idle popup");

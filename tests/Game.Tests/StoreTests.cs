@@ -53,6 +53,19 @@ public class StoreTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
+	// PanelManager: a press and a release on a shop with no cards yet do nothing.
+	[Fact]
+	public void AShopWithNoCardsTakesAPressAndARelease()
+	{
+		Managers();
+		Host.Build(delegate { new GameObject("EmptyShop").AddComponent<Shop>(); });
+		Input.SetMouseButton(0, true);
+		Host.Frame();
+		Input.SetMouseButton(0, false);
+		Host.Frame();
+		Assert.Empty(Host.Exceptions);
+	}
+
 	// Job 21: a brain pack answered unpaid credits nothing; paid by the test's call it credits its brains and saves them.
 	[Fact]
 	public void BrainPackCreditsOnlyWhenPaid()

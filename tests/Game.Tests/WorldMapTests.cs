@@ -105,6 +105,25 @@ public class WorldMapTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
+	// Job 8: a level list let go off its card eases back a sixth of the way each frame.
+	[Fact]
+	public void ALevelListLetGoEasesBackASixthAFrame()
+	{
+		Managers();
+		UiScene.Open(ScreenManager.Screens.LevelSelectorBeach);
+		Transform card = UiScene.beach.transform.Find("Panel01");
+		Input.mousePosition = UiScene.cam.WorldToScreenPoint(card.position + Vector3.down * 5);
+		Input.SetMouseButton(0, true);
+		Host.Frame();
+		Input.mousePosition += Vector3.left;
+		Host.Frame();
+		Input.SetMouseButton(0, false);
+		Host.Frame();
+		float gap = card.position.x;
+		Host.Frame();
+		Assert.Equal(gap * 5 / 6, card.position.x, 4);
+	}
+
 	// Job 22: the world map shows the ad banner while it is open and hides it on leaving.
 	[Fact]
 	public void WorldMapShowsTheBannerWhileOpen()
@@ -137,7 +156,12 @@ public class WorldMapTests : GameTest
 		Assert.True(progress.GetLevelLock(11));
 	}
 
-	// LevelSelectorScreen: a fully completed section shows FULL_COMPLETE, and one whose levels are all perfect shows PERFECT.
+	static bool WorldMarkPlayed()
+	{
+		return !UiScene.map.worldMapData[0].mlock.transform.Find("FuelNeed").renderer.enabled;
+	}
+
+	// LevelSelectorScreen: a fully completed section shows FULL_COMPLETE, and one whose levels are all perfect shows PERFECT; once every section is, the world plays its check mark, then its perfect mark.
 	[Fact]
 	public void SectionStatesFollowFullCompletionAndPerfects()
 	{
@@ -154,5 +178,17 @@ public class WorldMapTests : GameTest
 		Assert.Equal("PERFECT", progress.GetSection(1, 1).State);
 		Assert.Equal("FULL_COMPLETE", progress.GetSection(1, 2).State);
 		Assert.Equal("UNLOCK", progress.GetSection(1, 3).State);
+
+		for (int level = 11; level <= 15; level++)
+			progress.GetLevel(level).mbComplete = true;
+		progress.GetSection(1, 3).SectionFullCompleted = true;
+		UiScene.Open(ScreenManager.Screens.LevelSelector);
+		Host.RunSeconds(1f);
+		Assert.True(WorldMarkPlayed());
+		for (int level = 1; level <= 15; level++)
+			progress.GetLevel(level).mb_perfect = true;
+		UiScene.Open(ScreenManager.Screens.LevelSelector);
+		Host.RunSeconds(1f);
+		Assert.True(WorldMarkPlayed());
 	}
 }
