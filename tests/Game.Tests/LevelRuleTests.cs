@@ -134,14 +134,12 @@ public class LevelRuleTests : GameTest
 		Assert.False(Sound(AudioManager.SoundID.SFX_CHSAW_IDLEREV).isPlaying);
 		Assert.True(Sound(AudioManager.SoundID.SFX_CHSAW_IDLE).isPlaying);
 
-		for (int step = 0; step < 2; step++)
-		{
-			tnt.refBarrel.transform.position += Vector3.right * 0.1f;
-			if (step == 1) tnt.Explode();
-			Host.Frame();
-			Assert.True(step == 1 || Sound(AudioManager.SoundID.SFX_CRATESLIDE).isPlaying);
-		}
+		tnt.refBarrel.transform.position += Vector3.right * 0.1f;
 		Host.Frame();
+		Assert.True(Sound(AudioManager.SoundID.SFX_CRATESLIDE).isPlaying);
+		tnt.refBarrel.transform.position += Vector3.right * 0.1f;
+		tnt.Explode();
+		Host.RunFrames(2);
 		Assert.False(Sound(AudioManager.SoundID.SFX_CRATESLIDE).isPlaying);
 
 		AudioSource swing = Sound(AudioManager.SoundID.SFX_ROPESWING);
