@@ -15,7 +15,7 @@ public class AchievementTests : LevelPlayTest
 		return GameObject.Find("HUD/AchievementsPopup/Title").GetComponent<SpriteText>();
 	}
 
-	// Job 23: a hat and a shirt worn in a level unlock FASHION_MODE with its banner, once: the save keeps it and the next level shows no banner.
+	// A hat and a shirt worn in a level unlock FASHION_MODE with its banner, once: the save keeps it and the next level shows no banner.
 	[Fact]
 	public void AnAchievementUnlocksOnceAndIsSaved()
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1: the boot scene shows the splash screens, then routes a first start to the intro level and
+// The boot scene shows the splash screens, then routes a first start to the intro level and
 // a later one to the main menu.
 public class BootTests : GameTest
 {

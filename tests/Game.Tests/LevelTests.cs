@@ -3,7 +3,7 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-	// Job 9: a level starts: the zombie plays its intro with the controls held, then the level runs with the HUD up and titled.
+	// A level starts: the zombie plays its intro with the controls held, then the level runs with the HUD up and titled.
 	[Fact]
 	public void ALevelStartsWithTheZombieIntroThenTheHud()
 	{
@@ -23,7 +23,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 14: reaching the exit whole plays the win, scores and completes the level and shows the results; the save keeps them.
+	// Reaching the exit whole plays the win, scores and completes the level and shows the results; the save keeps them.
 	[Fact]
 	public void TheExitScoresAndCompletesTheLevel()
 	{
@@ -45,7 +45,7 @@ public class LevelTests : GameTest
 		Assert.Equal(score, ScoreManager.Instance.GetScore(2));
 	}
 
-	// Job 10: a tap on the zombie offers its parts, the head bubble throws the head off, and with the head back by the body the reconnect bubble puts it on again.
+	// A tap on the zombie offers its parts, the head bubble throws the head off, and with the head back by the body the reconnect bubble puts it on again.
 	[Fact]
 	public void TheHeadComesOffAndGoesBackOn()
 	{
@@ -83,7 +83,7 @@ public class LevelTests : GameTest
 
 	Switch lever;
 
-	// Job 11: with the zombie by a lever, a tap on the lever's bubble pulls it and the door it drives opens; a press on the bubble let go off it leaves the zombie free to walk.
+	// With the zombie by a lever, a tap on the lever's bubble pulls it and the door it drives opens; a press on the bubble let go off it leaves the zombie free to walk.
 	[Fact]
 	public void ALeverOpensADoor()
 	{
@@ -116,7 +116,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 12: taking the level's three fuel cans shows the perfect banner; the win then keeps the cans and marks the level perfect.
+	// Taking the level's three fuel cans shows the perfect banner; the win then keeps the cans and marks the level perfect.
 	[Fact]
 	public void ThreeFuelCansMakeTheLevelPerfect()
 	{
@@ -138,7 +138,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 13: spikes kill the zombie and the level reloads without the intro; the replay button reloads it too.
+	// Spikes kill the zombie and the level reloads without the intro; the replay button reloads it too.
 	[Fact]
 	public void DeathReloadsTheLevelAndSoDoesReplay()
 	{
@@ -156,7 +156,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 27: the lever tutorial holds back the controls, waits for the lever in reach, refuses the lever until it hands it over, and ends on the pull.
+	// The lever tutorial holds back the controls, waits for the lever in reach, refuses the lever until it hands it over, and ends on the pull.
 	[Fact]
 	public void TheLeverTutorialGatesTheLeverUntilItHandsItOver()
 	{
@@ -183,7 +183,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 28: the first start's intro level plays the chapter cutscene into the move tutorial, and its exit leads to the main menu with the intro counted as played.
+	// The first start's intro level plays the chapter cutscene into the move tutorial, and its exit leads to the main menu with the intro counted as played.
 	[Fact]
 	public void TheIntroLevelEndsOnTheMainMenuTheFirstTime()
 	{

@@ -16,7 +16,7 @@ public class ManagerTests : GameTest
 		RunUntil(delegate { return Application.loadedLevelName == scene; }, 1f, scene);
 	}
 
-	// Job 3: a scene change saves, passes the loading screen, plays the menu guitar or the level music, and a reload keeps it.
+	// A scene change saves, passes the loading screen, plays the menu guitar or the level music, and a reload keeps it.
 	[Fact]
 	public void SceneChangeSavesAndPlaysTheMusicOfItsScene()
 	{
@@ -118,7 +118,7 @@ public class ManagerTests : GameTest
 		Assert.Same(managers.GetComponent<ApplicationManager>(), ApplicationManager.Instance);
 	}
 
-	// Job 30: the persistent managers open the analytics session with the Android key and close it when they go.
+	// The persistent managers open the analytics session with the Android key and close it when they go.
 	[Fact]
 	public void AnalyticsSessionOpensWithTheManagersAndClosesWithThem()
 	{

@@ -19,7 +19,7 @@ public class MenuTests : GameTest
 		return UiScene.tutorial.GetComponentInChildren<BoxCollider>().gameObject;
 	}
 
-	// Job 4: each main menu button opens its page and each page's back returns; an open popup refuses them.
+	// Each main menu button opens its page and each page's back returns; an open popup refuses them.
 	[Fact]
 	public void MainMenuButtonsOpenTheirPages()
 	{
@@ -46,7 +46,7 @@ public class MenuTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 5: the options popup mutes effects and music, its icons follow, and the next start keeps both muted.
+	// The options popup mutes effects and music, its icons follow, and the next start keeps both muted.
 	[Fact]
 	public void OptionsMuteEffectsAndMusicAndTheProfileKeepsIt()
 	{
@@ -70,7 +70,7 @@ public class MenuTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 26: a swipe on the How-To pages brings the next page to the centre and lights its dot.
+	// A swipe on the How-To pages brings the next page to the centre and lights its dot.
 	[Fact]
 	public void HowToPagesFollowASwipe()
 	{
@@ -122,7 +122,7 @@ public class MenuTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 29: Credits from the options scroll the list and back returns; after the last level the ending plays first.
+	// Credits from the options scroll the list and back returns; after the last level the ending plays first.
 	[Fact]
 	public void CreditsOpenFromTheOptionsAndAfterTheLastLevel()
 	{

@@ -8,7 +8,7 @@ public class PauseTests : LevelPlayTest
 		Tap(button, PauseMenu.Instance.oCamera);
 	}
 
-	// Job 17: pause stops the level under the menu; resume brings it back; quit asks, then leaves for the main menu.
+	// Pause stops the level under the menu; resume brings it back; quit asks, then leaves for the main menu.
 	[Fact]
 	public void PauseResumesAndQuits()
 	{
@@ -56,7 +56,7 @@ public class PauseTests : LevelPlayTest
 		return HudManager.Instance.TimePopupRef.gameObject.active;
 	}
 
-	// Job 18: the popup hidden by the HUD goes and the level runs; the zombie left idle gets the popup every minute, resumed; when the time score runs out (150 s) it comes again, and Replay plays the level anew.
+	// The popup hidden by the HUD goes and the level runs; the zombie left idle gets the popup every minute, resumed; when the time score runs out (150 s) it comes again, and Replay plays the level anew.
 	[Fact]
 	public void TheTimePopupComesWhenTheTimeScoreRunsOut()
 	{
@@ -121,7 +121,7 @@ public class PauseTests : LevelPlayTest
 		return int.Parse(pinata.mScoreText.Text);
 	}
 
-	// Job 19: level 6 gives a free Mariachi and 100 brains; the Mariachi, used from the pause menu, skips the level with the piñata's score, all cans and perfect.
+	// Level 6 gives a free Mariachi and 100 brains; the Mariachi, used from the pause menu, skips the level with the piñata's score, all cans and perfect.
 	[Fact]
 	public void TheFreeMariachiSkipsTheLevel()
 	{

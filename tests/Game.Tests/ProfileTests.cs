@@ -4,7 +4,7 @@ using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public class ProfileTests : GameTest
 {
-	// Job 2: what the player has is saved on quit and on going to the background, and loaded at the next start; a profile saved by another version is wiped.
+	// What the player has is saved on quit and on going to the background, and loaded at the next start; a profile saved by another version is wiped.
 	[Fact]
 	public void ProfileIsSavedLoadedAndWipedWhenFromAnotherVersion()
 	{

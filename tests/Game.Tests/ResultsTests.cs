@@ -3,7 +3,7 @@ using Xunit;
 
 public class ResultsTests : LevelPlayTest
 {
-	// Job 15: the last level of a section, with every can of the section, pays both section rewards (+20 brains) in a popup, then counts up to the buttons.
+	// The last level of a section, with every can of the section, pays both section rewards (+20 brains) in a popup, then counts up to the buttons.
 	[Fact]
 	public void TheLastLevelOfAFullSectionPaysBothSectionRewards()
 	{
@@ -51,7 +51,7 @@ public class ResultsTests : LevelPlayTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 16: Next on the results of a level plays the next level of the section.
+	// Next on the results of a level plays the next level of the section.
 	[Fact]
 	public void NextPlaysTheNextLevel()
 	{
@@ -102,7 +102,7 @@ public class ResultsTests : LevelPlayTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 24: the results' buttons send the score of the whole section, every level of it summed, to its leaderboard.
+	// The results' buttons send the score of the whole section, every level of it summed, to its leaderboard.
 	[Fact]
 	public void TheSectionScoreGoesToItsLeaderboard()
 	{
@@ -127,7 +127,7 @@ public class ResultsTests : LevelPlayTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 25: online, Facebook on the results asks the player to log in (the stand-in never does), once; nothing is posted yet.
+	// Online, Facebook on the results asks the player to log in (the stand-in never does), once; nothing is posted yet.
 	[Fact]
 	public void FacebookAsksToLogIn()
 	{

@@ -13,7 +13,7 @@ public class StoreTests : GameTest
 		get { return ProgressionManager.Instance.MoneyDataInfo.BrainMoney; }
 	}
 
-	// Job 20: with enough brains a shirt is bought (debited, equipped, saved), a tap unequips it and another equips it; too few brains are refused.
+	// With enough brains a shirt is bought (debited, equipped, saved), a tap unequips it and another equips it; too few brains are refused.
 	[Fact]
 	public void StoreSellsEquipsAndRefusesWhatIsTooDear()
 	{
@@ -66,7 +66,7 @@ public class StoreTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 21: a brain pack answered unpaid credits nothing; paid by the test's call it credits its brains and saves them.
+	// A brain pack answered unpaid credits nothing; paid by the test's call it credits its brains and saves them.
 	[Fact]
 	public void BrainPackCreditsOnlyWhenPaid()
 	{

@@ -14,7 +14,7 @@ public class WorldMapTests : GameTest
 		return UiScene.map.worldMapData[world - 1].sectionData[section - 1].btnSection;
 	}
 
-	// Job 6: a section opens once the fuel total reaches its need and then lists its levels; a locked one asks for more gas.
+	// A section opens once the fuel total reaches its need and then lists its levels; a locked one asks for more gas.
 	[Fact]
 	public void SectionsUnlockByFuelAndOpenTheirLevelList()
 	{
@@ -34,7 +34,7 @@ public class WorldMapTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 7: Bayou asks for Desert first; Desert answered unpaid stays locked, paid by the test's call it unlocks, is saved and opens.
+	// Bayou asks for Desert first; Desert answered unpaid stays locked, paid by the test's call it unlocks, is saved and opens.
 	[Fact]
 	public void DesertStaysLockedUnpaidAndUnlocksWhenPaid()
 	{
@@ -88,7 +88,7 @@ public class WorldMapTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 8: in a section's level list a locked card does nothing, and tapping an unlocked card loads that level.
+	// In a section's level list a locked card does nothing, and tapping an unlocked card loads that level.
 	[Fact]
 	public void TappingALevelCardLoadsThatLevel()
 	{
@@ -105,7 +105,7 @@ public class WorldMapTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 8: a level list let go off its card eases back a sixth of the way each frame.
+	// A level list let go off its card eases back a sixth of the way each frame.
 	[Fact]
 	public void ALevelListLetGoEasesBackASixthAFrame()
 	{
@@ -124,7 +124,7 @@ public class WorldMapTests : GameTest
 		Assert.Equal(gap * 5 / 6, card.position.x, 4);
 	}
 
-	// Job 22: the world map shows the ad banner while it is open and hides it on leaving.
+	// The world map shows the ad banner while it is open and hides it on leaving.
 	[Fact]
 	public void WorldMapShowsTheBannerWhileOpen()
 	{
