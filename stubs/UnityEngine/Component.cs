@@ -57,7 +57,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started, m_OnEnableCalled;
-		internal long m_Order;
 
 		public bool useGUILayout = true;
 

@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly List<Object> destroyAtEnd = new List<Object>();
 		static readonly List<KeyValuePair<Object, float>> destroyLater = new List<KeyValuePair<Object, float>>();
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
-		static long order;
 		static int buildDepth, assetDepth;
 
 		internal static float time, deltaTime, realtime, timeScale = 1f;
@@ -28,7 +27,6 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go)
 		{
-			go.m_Order = order++;
 			if (!go.m_IsAsset) objects.Add(go);
 		}
 
@@ -45,7 +43,6 @@ namespace UnityEngine
 			if (anim != null) animations.Add(anim);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null) return;
-			mb.m_Order = order++;
 			behaviours.Add(mb);
 			if (buildDepth > 0) pendingAwake.Add(mb);
 			else if (mb.gameObject.m_Active) AwakeNow(mb);

@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal bool m_Active = true;
 		internal bool m_Persistent;
 		internal bool m_IsAsset;
-		internal long m_Order;
 		Transform m_Transform;
 
 		public string tag = "Untagged";
