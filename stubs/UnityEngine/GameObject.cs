@@ -80,7 +80,7 @@ namespace UnityEngine
 		{
 			List<T> list = new List<T>();
 			foreach (Component c in m_Components)
-				if (c && c is T) list.Add((T)(object)c);
+				if (c && c is T) list.Add((T)c);
 			return list.ToArray();
 		}
 
@@ -103,7 +103,7 @@ namespace UnityEngine
 		{
 			if (go.m_Active || includeInactive)
 				foreach (Component c in go.m_Components)
-					if (c && c is T) list.Add((T)(object)c);
+					if (c && c is T) list.Add((T)c);
 			foreach (Transform child in go.m_Transform.m_Children)
 				Collect(child.gameObject, list, includeInactive);
 		}
