@@ -43,7 +43,7 @@ public abstract class GameTest : IDisposable
 			File.Copy(file, Path.Combine(copy, Path.GetFileName(file)));
 		Directory.Delete(Application.persistentDataPath, true);
 		Application.persistentDataPath = copy;
-		Scenes.currentScene = Scenes.previousScene = "ApplicationScreen";
+		Scenes.currentScene = Scenes.previousScene = Boot.ApplicationScreen;
 		Scenes.currentWorld = "Beach";
 		Scenes.currentLevel = 0;
 		Scenes.mi_currentWorld = Scenes.mi_currentSection = Scenes.mi_currentLevel = 1;

@@ -12,7 +12,7 @@ public class ManagerTests : GameTest
 	{
 		Host.RunSeconds(1f);
 		ApplicationManager.Instance.LoadScene(scene, 0.5f);
-		RunUntil(delegate { return Application.loadedLevelName == "LoadingScreen"; }, 1f, "the loading screen");
+		RunUntil(delegate { return Application.loadedLevelName == Boot.LoadingScreen; }, 1f, "the loading screen");
 		RunUntil(delegate { return Application.loadedLevelName == scene; }, 1f, scene);
 	}
 
