@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// logo, tshirt cue, name, credits
@@ -143,6 +142,4 @@ public class RefAccessories : MonoBehaviour {
 		}
 		return oReturn;
 	}
-
-	private static Dictionary<string, int> ah;
 }
