@@ -10,14 +10,13 @@ public class CollisionSoundPlayer : MonoBehaviour {
 
     public void OnTriggerEnter(Collider collider)
     {
-        // The bool cast also skips a destroyed manager instance.
-        if (LevelEngine.Instance.IsLevelStarted && collider.tag != Tag.TagName.Player.ToString() && (bool)AudioManager.Instance)
+        if (LevelEngine.Instance.IsLevelStarted && collider.tag != Tag.TagName.Player.ToString() && AudioManager.Instance)
             AudioManager.Instance.PlayRandom(oSoundID, Vector3.zero, oCategory);
     } 
 
     public void OnTriggerExit(Collider collider)
     {
-        if (LevelEngine.Instance.IsLevelStarted && !LevelEngine.Instance.IsLevelOver && PlayVO && (bool)AudioManager.Instance)
+        if (LevelEngine.Instance.IsLevelStarted && !LevelEngine.Instance.IsLevelOver && PlayVO && AudioManager.Instance)
         {
             m_NbrRandom = Random.Range(0, 100);
 

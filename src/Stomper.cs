@@ -99,7 +99,7 @@ public class Stomper : MonoBehaviour
 			if( checkBling++ > checkBlingTODO )
 			{
 				checkBling = 0;
-				if((CharacterSwitcher.Instance.getActivePart() != null) && (Vector2.Distance((Vector2)CharacterSwitcher.Instance.getActiveZombie().mRefTr.position, (Vector2)_transform.position) <= 5.0f ) )
+				if((CharacterSwitcher.Instance.getActivePart() != null) && (Vector2.Distance(CharacterSwitcher.Instance.getActiveZombie().mRefTr.position, _transform.position) <= 5.0f ) )
 				{
 					ActivateBling();
 				}

@@ -349,7 +349,7 @@ public class Switch : MonoBehaviour
 	bool closeBy(GameObject oPart1, GameObject oPart2)
 	{
 		bool result = true;
-		if( Vector2.Distance((Vector2)oPart1.transform.position,(Vector2)oPart2.transform.position) > nDistanceToActivate )
+		if( Vector2.Distance(oPart1.transform.position,oPart2.transform.position) > nDistanceToActivate )
 		{
 			result = false;
 		}
