@@ -86,11 +86,10 @@ public class Collectables : MonoBehaviour
                 AudioManager.SoundID.SFX_COLLECTABLE, 
                 Vector3.zero, 
                 AudioManager.SoundCategories.SFX_BG);
-            ProgressionManager progressionManager = ProgressionManager.Instance;
             // The running pickup count comes from PickCollectable. When it equals the level's
             // collectable count, the perfect popup is shown. This sits inside the AudioManager
             // check, so with no AudioManager the popup is skipped.
-            if(totGrabCollectable == progressionManager.GetCollectableList(Scenes.currentLevel).Length)
+            if(totGrabCollectable == ProgressionManager.Instance.GetCollectableList(Scenes.currentLevel).Length)
             {
                 AudioManager.Instance.PlayStingerAudio(AudioManager.SoundID.STNG_COLLECTALL);
                 HudManager.Instance.popupPerfect.Show();

@@ -68,7 +68,7 @@ public class MovingSawAudio : MonoBehaviour
             if (AudioManager.Instance)
             {
 				// Play the sound always to avoid missing sounds
-                float fDuration = AudioManager.Instance.PlayOnceSFX(AudioManager.SoundID.SFX_SAWIN, AudioManager.SoundCategories.SFX_BG, false, 0.0f);
+                AudioManager.Instance.PlayOnceSFX(AudioManager.SoundID.SFX_SAWIN, AudioManager.SoundCategories.SFX_BG, false, 0.0f);
                 startLoopSnd();
             }
         }
