@@ -71,7 +71,7 @@ public class Dog:  MonoBehaviour {
 
     private int dogMask;
     private Anim anim;
-    private GameObject g;
+    private GameObject ragdoll;
 
     private bool bWalk;
     private bool bPlayWalkSnd;
@@ -236,7 +236,7 @@ public class Dog:  MonoBehaviour {
 		_transform = null;
 		_rigidbody = null;
 		dogModel = null;
-		zombie = g = null;
+		zombie = ragdoll = null;
 	}
 	
 	/// <summary>
@@ -378,8 +378,8 @@ public class Dog:  MonoBehaviour {
 				Kill();
 				
 				if(other.tag == "BearTrap"){
-					BearTrap p = other.GetComponent<BearTrap>();
-					p.DeactivateTrap();
+					BearTrap bearTrap = other.GetComponent<BearTrap>();
+					bearTrap.DeactivateTrap();
 				}
 			}
 		}
@@ -393,9 +393,9 @@ public class Dog:  MonoBehaviour {
 			// The live dog is hidden and a ragdoll is launched upward with a spin in its place.
 			gameObject.SetActiveRecursively(false);
 			
-			g = (GameObject)Instantiate(Resources.Load("Prefabs/DogRagdoll"), _transform.position, _transform.rotation);
-			g.transform.Find("j_body").gameObject.rigidbody.AddForce(new Vector3(0,1100,0));
-			g.transform.Find("j_body").gameObject.rigidbody.AddTorque(new Vector3(100,100,100));
+			ragdoll = (GameObject)Instantiate(Resources.Load("Prefabs/DogRagdoll"), _transform.position, _transform.rotation);
+			ragdoll.transform.Find("j_body").gameObject.rigidbody.AddForce(new Vector3(0,1100,0));
+			ragdoll.transform.Find("j_body").gameObject.rigidbody.AddTorque(new Vector3(100,100,100));
 			
 			if(AudioManager.Instance){
                 if (bRunSndAtPlay == true)

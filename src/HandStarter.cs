@@ -15,7 +15,7 @@ public class HandStarter : MonoBehaviour {
 		hands = null;
 	}
 	
-	private void OnTriggerEnter(Collider HandStarter){
+	private void OnTriggerEnter(Collider other){
 		if(!IsInvoking("playHand"))
 			playHand();
 	}
