@@ -140,7 +140,7 @@ public class Dog:  MonoBehaviour {
                 speed = System.Convert.ToInt32(!collision || (flipPatrolRoute(false, false) == 1)) * runTowardVelocity;
                 // No horizontal push while falling or jumping faster than 1 unit/s, so gravity
                 // stays in control.
-                if ((Mathf.Abs(_rigidbody.velocity.y) > 1)) speed = 0;
+                if (Mathf.Abs(_rigidbody.velocity.y) > 1) speed = 0;
 
 				if (isZombieVisible) {
                     direction = (zombie.transform.position - _transform.position).normalized;

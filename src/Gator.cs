@@ -94,7 +94,7 @@ public class Gator:  MonoBehaviour {
 		if(agressiveMode)
 		{
             speed = System.Convert.ToInt32(!collision || (flipPatrolRoute(false, false) == 1)) * runTowardVelocity;
-			if((Mathf.Abs(_rigidbody.velocity.y) > 1)) speed = 0;
+			if(Mathf.Abs(_rigidbody.velocity.y) > 1) speed = 0;
 
 			if(isZombieVisible) {
 				direction = (zombie.transform.position - _transform.position).normalized;

@@ -63,7 +63,7 @@ public class Stomper : MonoBehaviour
 		
 		// The up loop is only stopped if it was playing, which keeps this call matched with the
 		// play call in Activate.
-		if(AudioManager.Instance && !bUpSndEndPlaying && !LevelEngine.Instance.IsLevelOver && !LevelEngine.Instance.IsLevelOver)
+		if(AudioManager.Instance && !bUpSndEndPlaying && !LevelEngine.Instance.IsLevelOver)
 			AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_STOMPERUP, AudioManager.SoundCategories.SFX_BG);
 	}
 	
