@@ -63,7 +63,7 @@ public class Stomper : MonoBehaviour
 		
 		// The up loop is only stopped if it was playing, which keeps this call matched with the
 		// play call in Activate.
-		if(AudioManager.Instance && !bUpSndEndPlaying && !LevelEngine.Instance.IsLevelOver && !LevelEngine.Instance.IsLevelOver)
+		if(AudioManager.Instance && !bUpSndEndPlaying && !LevelEngine.Instance.IsLevelOver)
 			AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.SFX_STOMPERUP, AudioManager.SoundCategories.SFX_BG);
 	}
 	
@@ -99,7 +99,7 @@ public class Stomper : MonoBehaviour
 			if( checkBling++ > checkBlingTODO )
 			{
 				checkBling = 0;
-				if((CharacterSwitcher.Instance.getActivePart() != null) && (Vector2.Distance((Vector2)CharacterSwitcher.Instance.getActiveZombie().mRefTr.position, (Vector2)_transform.position) <= 5.0f ) )
+				if((CharacterSwitcher.Instance.getActivePart() != null) && (Vector2.Distance(CharacterSwitcher.Instance.getActiveZombie().mRefTr.position, _transform.position) <= 5.0f ) )
 				{
 					ActivateBling();
 				}
