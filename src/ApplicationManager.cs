@@ -55,8 +55,8 @@ public class ApplicationManager : MonoBehaviour
         {
             for (int i = 0; i < iTween.tweens.Count; i++)
             {
-                Hashtable tween_1 = (Hashtable)iTween.tweens[i];
-                GameObject target = (GameObject)tween_1["target"];
+                Hashtable tween = (Hashtable)iTween.tweens[i];
+                GameObject target = (GameObject)tween["target"];
                 if (target == null)
                 {
                     iTween.tweens.RemoveAt(i--);
