@@ -76,7 +76,7 @@ public class FacebookManager : MonoBehaviour
         if (FacebookAndroid.isSessionValid())
         {
 			string mLevelName = Scenes.GetCity() + " 0" + Scenes.mi_currentLevel.ToString();
-			string mLevelUpMessage =(string)Language.Get("FACEBOOK_POST_1")+ " "+mLevelName+" "+(string)Language.Get("FACEBOOK_POST_2")+" "+mTotalScore+" "+(string)Language.Get("FACEBOOK_POST_3");
+			string mLevelUpMessage =Language.Get("FACEBOOK_POST_1")+ " "+mLevelName+" "+Language.Get("FACEBOOK_POST_2")+" "+mTotalScore+" "+Language.Get("FACEBOOK_POST_3");
 			FacebookAndroid.showPostMessageDialogWithOptions(ResourceManager.Instance.mLink, "Zombro", ResourceManager.Instance.mImageLink, mLevelUpMessage);
 			AchievementManager.Instance.ValidateEvent (Achievement.Type.FACEBOOK_POST);
         }else
@@ -94,7 +94,7 @@ public class FacebookManager : MonoBehaviour
 		if (FacebookAndroid.isSessionValid())
 		{
 			string mLevelName = Scenes.GetCity() + " 0" + Scenes.mi_currentLevel.ToString();
-			string mLevelUpMessage =(string)Language.Get("FACEBOOK_POST_1")+ " "+mLevelName+" "+(string)Language.Get("FACEBOOK_POST_2")+" "+mTotalScore+" "+(string)Language.Get("FACEBOOK_LOG_INIT");
+			string mLevelUpMessage =Language.Get("FACEBOOK_POST_1")+ " "+mLevelName+" "+Language.Get("FACEBOOK_POST_2")+" "+mTotalScore+" "+Language.Get("FACEBOOK_LOG_INIT");
 	       FacebookAndroid.showPostMessageDialogWithOptions(ResourceManager.Instance.mLink, "Zombro", ResourceManager.Instance.mImageLink, mLevelUpMessage);
 			AchievementManager.Instance.ValidateEvent (Achievement.Type.FACEBOOK_POST);
 		}

@@ -75,7 +75,7 @@ public class OpenFeintController : MonoBehaviour
 
         if (!Application.isEditor && openFeint.isUserLoggedIn())
         {
-            openFeint.SubmitHighScore((long)score, string.Empty, leaderboard, true);
+            openFeint.SubmitHighScore(score, string.Empty, leaderboard, true);
         }
         
         
