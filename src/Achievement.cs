@@ -25,8 +25,7 @@ public class Achievement : ScriptableObject {
 	}
 	
 	/// <summary>
-	/// Keys matched by OnEventReportCompletedSuccess; they must equal the literal strings in its
-	/// switch there.
+	/// Keys matched by AchievementManager.OnEventReportCompletedSuccess.
 	/// </summary>
 	public const string mGCID_LUCKY_ZOMBIE  = "LuckyZombie";
 	public const string mGCID_EXPOSURE  = "Exposure";

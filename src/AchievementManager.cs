@@ -241,34 +241,34 @@ public class AchievementManager : MonoBehaviour {
 		string mIDName = string.Empty;
 		switch(AchievementID)
 		{
-			case "LuckyZombie":
+			case Achievement.mGCID_LUCKY_ZOMBIE:
 				mIDName = Achievement.Type.PINATA_LUCK.ToString();
 			break;
-			case "Exposure":
+			case Achievement.mGCID_EXPOSURE:
 				mIDName = Achievement.Type.FACEBOOK_POST.ToString();
 			break;
-			case "FashionVictim":
+			case Achievement.mGCID_FASHION_VICTIM:
 				mIDName = Achievement.Type.FASHION_MODE.ToString();   
 			break;
-			case "FinalDestination":
+			case Achievement.mGCID_FINAL_DESTINATION:
 				mIDName = Achievement.Type.FULL_COMPLETION.ToString();
 			break;
-			case "RunZombieRun":
+			case Achievement.mGCID_RUN_ZOMBIE_RUN:
 				mIDName = Achievement.Type.SPEEDRUN_COMPLETION.ToString();
 			break;
-			case "Toasted":
+			case Achievement.mGCID_TOASTED:
 				mIDName = Achievement.Type.BEACH_COMPLETION.ToString();
 			break;
-			case "SwampWalker":
+			case Achievement.mGCID_SWAMP_WALKER:
 				mIDName = Achievement.Type.BAYOU_COMPLETION.ToString();
 			break;
-			case "WildWildWest":
+			case Achievement.mGCID_WILD_WILD_WEST:
 				mIDName = Achievement.Type.DESERT_COMPLETION.ToString();
 			break;
-			case "CrowSushi":
+			case Achievement.mGCID_CROW_SUSHI:
 				mIDName = Achievement.Type.BIRD_KILLER.ToString();
 			break;
-			case "DoggyBag":
+			case Achievement.mGCID_DOGGY_BAG:
 				mIDName = Achievement.Type.DOG_KILLER.ToString();
 			break;
 		}
