@@ -169,7 +169,7 @@ public class AchievementManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Hits are added before checking, so every call moves the count even after the unlock.
+	/// Hits are added before checking, so the call that reaches the limit unlocks.
 	/// </summary>
 	public void ValidateOpponent(Achievement.Type _type ,int mNum) {
 		foreach (AbstractAchievement achievement in achievementList) {
@@ -193,8 +193,6 @@ public class AchievementManager : MonoBehaviour {
 		foreach (AbstractAchievement achievement in achievementList) {
 			unlocked = false;
 			if (achievement.IsAvailable(_type)) {
-				// Validate returns true on every later call too, so repeated events notify and
-				// report again.
 				unlocked = (achievement as EventAchievement).Validate(1);
 				if (unlocked) {
 					Notify(achievement);
@@ -275,7 +273,7 @@ public class AchievementManager : MonoBehaviour {
 		
 		bool mOfline = false;
 		foreach (AbstractAchievement achievement in achievementList) {
-			if(achievement.id.ToString() == mIDName)
+			if(achievement.id == mIDName)
 			{
 				Debug.Log ("**** GameCenter ACHIEVEMENT EVENT CALLBACK: Successfully get : " + mIDName );
 				achievement.reported = true;
