@@ -614,11 +614,11 @@ public class AudioManager : MonoBehaviour
 				// Uses the authored volume so a previous fade or mute does not carry into the new
 				// track. The ID must resolve to a source registered in the music dictionary or the
 				// lookup throws.
-				currentMusicAudioClip.volume = MasterListMusic[currentMusicAudioClip] * 1f;
+				currentMusicAudioClip.volume = MasterListMusic[currentMusicAudioClip];
 			}
 			else if (TemporaryFXArchive[(int)SFXID] != null)
 			{
-				currentMusicAudioClip.volume = TempListMusic[currentMusicAudioClip] * 1f;
+				currentMusicAudioClip.volume = TempListMusic[currentMusicAudioClip];
 			}
 			currentMusicAudioClip.Play();
 			
@@ -854,11 +854,11 @@ public class AudioManager : MonoBehaviour
 				//Apply Volume
 				if (MasterFXArchive[(int)SFXID] != null)
 				{
-					sound.volume = MasterListMusic[sound] * 1f;
+					sound.volume = MasterListMusic[sound];
 				}
 				else if (TemporaryFXArchive[(int)SFXID] != null)
 				{
-					sound.volume = TempListMusic[sound] * 1f;
+					sound.volume = TempListMusic[sound];
 				}
 
 				sound.Play();
@@ -1032,7 +1032,7 @@ public class AudioManager : MonoBehaviour
 				if (audioclip.loop && audioclip.isPlaying)
 				{
 					Debug.Log("RESUME NAME 1: " + audioclip.name + " / " + MasterListSFX[audioclip]);
-					audioclip.volume = (MasterListSFX[audioclip] * VolumeRatio * ratioFaderSFX);
+					audioclip.volume = MasterListSFX[audioclip] * VolumeRatio * ratioFaderSFX;
 					Debug.Log("RESUME VOLUME 1: " + audioclip.volume);
 				}
 			}
@@ -1044,7 +1044,7 @@ public class AudioManager : MonoBehaviour
 				if (audioclip.loop && audioclip.isPlaying)
 				{
 					Debug.Log("RESUME NAME 2: " + audioclip.name);
-					audioclip.volume = (MasterListSFX[audioclip] * VolumeRatio * ratioFaderSFX);
+					audioclip.volume = MasterListSFX[audioclip] * VolumeRatio * ratioFaderSFX;
 					Debug.Log("RESUME VOLUME 2: " + audioclip.volume);
 				}
 			}
@@ -1145,11 +1145,11 @@ public class AudioManager : MonoBehaviour
 			// Fades back to the authored volume, not to whatever level the fade started from.
 			if (MasterListMusic.ContainsKey(currentMusicAudioClip))
 			{
-				levelSound = MasterListMusic[currentMusicAudioClip] * 1f;
+				levelSound = MasterListMusic[currentMusicAudioClip];
 			}
 			else if (TempListMusic.ContainsKey(currentMusicAudioClip))
 			{
-				levelSound = TempListMusic[currentMusicAudioClip] * 1f;
+				levelSound = TempListMusic[currentMusicAudioClip];
 			}
 			nFadeRatio = levelSound / nFadeDuration;
 			nFadeCount = 0;
@@ -1293,7 +1293,7 @@ public class AudioManager : MonoBehaviour
 		{
 			if (audioclip != null)
 			{
-				audioclip.volume = MasterListSFX[audioclip] * ratioFaderSFX * 1f;
+				audioclip.volume = MasterListSFX[audioclip] * ratioFaderSFX;
 			}
 		}
 		foreach (AudioSource audioclip in TempListSFX.Keys)
