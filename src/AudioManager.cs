@@ -885,8 +885,7 @@ public class AudioManager : MonoBehaviour
 	#region GetSoundInstance
 	public AudioSource GetSound(AudioManager.SoundID _SoundID, AudioManager.SoundCategories _SoundCategories)
 	{
-		AudioSource aSound = getSoundByID(_SoundID);
-		return aSound;
+		return getSoundByID(_SoundID);
 	}
 	#endregion
 	
@@ -1094,9 +1093,7 @@ public class AudioManager : MonoBehaviour
 	{
 		if (oSFX.clip != null)
 		{
-			float timeToReach = oSFX.clip.length;
-			
-			yield return new WaitForSeconds(timeToReach);
+			yield return new WaitForSeconds(oSFX.clip.length);
 			oSFX.Stop();
 			oSFX.transform.localPosition = Vector3.zero;
 			oSFX.gameObject.active = false;
