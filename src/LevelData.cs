@@ -123,7 +123,7 @@ public class LevelData : ScriptableObject {
         }
         set
         {
-            ms_state = value.ToString();
+            ms_state = value;
         }
     }
 }

@@ -165,7 +165,7 @@ public class ProgressionManager:MonoBehaviour
 	    public int GetCollectableCount ()
 	    {
 	        count = 0;
-	        for (i = 0; i < (LEVEL_COUNT); i++) {
+	        for (i = 0; i < LEVEL_COUNT; i++) {
 	            count += levelDataList [i].Count ();
 	        }
 			count += moneyData.FuelMoney;
@@ -175,7 +175,7 @@ public class ProgressionManager:MonoBehaviour
 		public int GetCollectableCountWithoutBought ()
 		{
 	        count = 0;
-	        for (i = 0; i < (LEVEL_COUNT); i++) {
+	        for (i = 0; i < LEVEL_COUNT; i++) {
 	            count += levelDataList [i].Count ();
 	        }
 	        return count;
