@@ -169,7 +169,7 @@ public class AchievementManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Hits are added before checking, so every call moves the count even after the unlock.
+	/// Hits are added before checking, so the call that reaches the limit unlocks.
 	/// </summary>
 	public void ValidateOpponent(Achievement.Type _type ,int mNum) {
 		foreach (AbstractAchievement achievement in achievementList) {
@@ -193,8 +193,6 @@ public class AchievementManager : MonoBehaviour {
 		foreach (AbstractAchievement achievement in achievementList) {
 			unlocked = false;
 			if (achievement.IsAvailable(_type)) {
-				// Validate returns true on every later call too, so repeated events notify and
-				// report again.
 				unlocked = (achievement as EventAchievement).Validate(1);
 				if (unlocked) {
 					Notify(achievement);
@@ -241,41 +239,41 @@ public class AchievementManager : MonoBehaviour {
 		string mIDName = string.Empty;
 		switch(AchievementID)
 		{
-			case "LuckyZombie":
+			case Achievement.mGCID_LUCKY_ZOMBIE:
 				mIDName = Achievement.Type.PINATA_LUCK.ToString();
 			break;
-			case "Exposure":
+			case Achievement.mGCID_EXPOSURE:
 				mIDName = Achievement.Type.FACEBOOK_POST.ToString();
 			break;
-			case "FashionVictim":
+			case Achievement.mGCID_FASHION_VICTIM:
 				mIDName = Achievement.Type.FASHION_MODE.ToString();   
 			break;
-			case "FinalDestination":
+			case Achievement.mGCID_FINAL_DESTINATION:
 				mIDName = Achievement.Type.FULL_COMPLETION.ToString();
 			break;
-			case "RunZombieRun":
+			case Achievement.mGCID_RUN_ZOMBIE_RUN:
 				mIDName = Achievement.Type.SPEEDRUN_COMPLETION.ToString();
 			break;
-			case "Toasted":
+			case Achievement.mGCID_TOASTED:
 				mIDName = Achievement.Type.BEACH_COMPLETION.ToString();
 			break;
-			case "SwampWalker":
+			case Achievement.mGCID_SWAMP_WALKER:
 				mIDName = Achievement.Type.BAYOU_COMPLETION.ToString();
 			break;
-			case "WildWildWest":
+			case Achievement.mGCID_WILD_WILD_WEST:
 				mIDName = Achievement.Type.DESERT_COMPLETION.ToString();
 			break;
-			case "CrowSushi":
+			case Achievement.mGCID_CROW_SUSHI:
 				mIDName = Achievement.Type.BIRD_KILLER.ToString();
 			break;
-			case "DoggyBag":
+			case Achievement.mGCID_DOGGY_BAG:
 				mIDName = Achievement.Type.DOG_KILLER.ToString();
 			break;
 		}
 		
 		bool mOfline = false;
 		foreach (AbstractAchievement achievement in achievementList) {
-			if(achievement.id.ToString() == mIDName)
+			if(achievement.id == mIDName)
 			{
 				Debug.Log ("**** GameCenter ACHIEVEMENT EVENT CALLBACK: Successfully get : " + mIDName );
 				achievement.reported = true;
