@@ -64,15 +64,15 @@ public class ZombieCtrlLegs : ZombieCtrlBase
 		oPhysmat			= this.collider.sharedMaterial;
 		base.Awake() ;
 			
-		SM.AddState( STATE_JUMP, ( WrapMode ) WrapMode.Once ) ;
-		SM.AddState( STATE_WALL_IDLE, ( WrapMode ) WrapMode.Loop ) ;
-		SM.AddState( STATE_FULL_TO_LEG, ( WrapMode ) WrapMode.Once ) ;
+		SM.AddState( STATE_JUMP, WrapMode.Once ) ;
+		SM.AddState( STATE_WALL_IDLE, WrapMode.Loop ) ;
+		SM.AddState( STATE_FULL_TO_LEG, WrapMode.Once ) ;
 
 		SM.AddCallback(STATE_JUMP, StateMachine.callback_update, State_jump_update);
 		SM.AddCallback(STATE_FULL_TO_LEG, StateMachine.callback_update, State_Full_2_Leg);
 		
 		
-		sSkin_part1 = ( ( GameObject ) transform.Find("ZombieLegs/Zombie_Legs" ).gameObject ).renderer.material ;
+		sSkin_part1 = transform.Find("ZombieLegs/Zombie_Legs" ).gameObject.renderer.material ;
 	}
 
 	public void Start()
@@ -586,7 +586,7 @@ public class ZombieCtrlLegs : ZombieCtrlBase
 		base.ActiveUpdate() ;
 		
 		// Returns a deselected body that landed while still in the fall animation to idle.
-		if ( bIsSelected == false && Grounded( ) && SM.animationState.name.ToString() == STATE_FALL )
+		if ( bIsSelected == false && Grounded( ) && SM.animationState.name == STATE_FALL )
 		{
 			SetIdle() ;
 		}
