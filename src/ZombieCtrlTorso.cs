@@ -48,14 +48,14 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		CurrentActive = ZombieCtrlBase.ACTIVE_TORSO;
 		bHeadLinkerShown = false;
 		base.Awake();
-		SM.AddState("Idle2", WrapMode.Loop);
-		SM.AddState("Full2Torso", WrapMode.Once);
-		SM.AddState("LeverBack2Front", WrapMode.Once);
-		SM.AddState("LeverFront2Back", WrapMode.Once);
+		SM.AddState(STATE_IDLE2, WrapMode.Loop);
+		SM.AddState(STATE_FULL_TO_TORSO, WrapMode.Once);
+		SM.AddState(STATE_LEVER_BACK_2_FRONT, WrapMode.Once);
+		SM.AddState(STATE_LEVER_FRONT_2_BACK, WrapMode.Once);
 		SM.AddState(STATE_FALL_2_IDLE, WrapMode.Once);
-		SM.AddCallback("LeverBack2Front", StateMachine.callback_update, State_lever_update);
-		SM.AddCallback("LeverFront2Back", StateMachine.callback_update, State_lever_update);
-		SM.AddCallback("Full2Torso", StateMachine.callback_update, State_Full_2_Torso);
+		SM.AddCallback(STATE_LEVER_BACK_2_FRONT, StateMachine.callback_update, State_lever_update);
+		SM.AddCallback(STATE_LEVER_FRONT_2_BACK, StateMachine.callback_update, State_lever_update);
+		SM.AddCallback(STATE_FULL_TO_TORSO, StateMachine.callback_update, State_Full_2_Torso);
 		SM.AddCallback(STATE_FALL_2_IDLE, StateMachine.callback_update, State_Fall_2_Idle);
 		ReconnectLinker_Follow();
 		sSkin_part1 = transform.Find("ZombieTorso/Zombie_Head").gameObject.renderer.material;
@@ -222,7 +222,7 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 	public void AnimBlend_Head(float nBlend)
 	{
 		Debug.Log("Blend Head : " + nBlend + " anim in Torso zombie");
-		SM.BlendAnimation(STATE_IDLE, "DropHead", nBlend);
+		SM.BlendAnimation(STATE_IDLE, STATE_DROPHEAD, nBlend);
 	}
 
 	/// <summary>
@@ -266,7 +266,7 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		// Only x is offset; y and z come from the lever. Example: lever x 5 and posToGo 2 puts a
 		// push at 7 and a pull at 3.
 		transform.position = vPositionLever;
-		SM.SetState("LeverBack2Front", StateMachine.AnimationMode.Play);
+		SM.SetState(STATE_LEVER_BACK_2_FRONT, StateMachine.AnimationMode.Play);
 	}
 
 	public void PullLever(GameObject oLever, float posToGo)
@@ -275,14 +275,14 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		vPositionLever = oLever.transform.position;
 		vPositionLever.x -= posToGo;
 		transform.position = vPositionLever;
-		SM.SetState("LeverFront2Back", StateMachine.AnimationMode.Play);
+		SM.SetState(STATE_LEVER_FRONT_2_BACK, StateMachine.AnimationMode.Play);
 	}
 
 	public void DetachAnim()
 	{
 		isInAction = true;
 		Stop();
-		SM.SetState("Full2Torso", StateMachine.AnimationMode.Play);
+		SM.SetState(STATE_FULL_TO_TORSO, StateMachine.AnimationMode.Play);
 	}
 
 	private void CheckWalkVO()
