@@ -23,9 +23,9 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 
 	public Vector3 vLinkerReconnect_PosAdded = new Vector3(3.5f, 4.5f, -5f);
 
-	private Vector3 vLinkerHead_Pos = default(Vector3);
+	private Vector3 vLinkerHead_Pos = new Vector3();
 
-	private Vector3 vLinkerReconnect_Pos = default(Vector3);
+	private Vector3 vLinkerReconnect_Pos = new Vector3();
 
 	private bool bHeadLinkerShown;
 
@@ -167,7 +167,7 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		{
 			bHaveRagdoll = true;
 			Activate(false);
-			RagdollRefBody = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/ZombieTorsoRagdoll"), mRefTr.position, mRefTr.rotation);
+			RagdollRefBody = (GameObject)Instantiate(Resources.Load("Prefabs/ZombieTorsoRagdoll"), mRefTr.position, mRefTr.rotation);
 			GameObject gameObject = RagdollRefBody.transform.Find("j_torso").gameObject;
 			if (hittedRef != null)
 			{
@@ -301,7 +301,7 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		{
 			bWalkVO_Active = false;
 			CancelInvoke("PlayWalkVO");
-			if ((bool)AudioManager.Instance)
+			if (AudioManager.Instance)
 			{
 				AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.VO_ZOMBIE_WALKHAND, AudioManager.SoundCategories.VO_ZOMBIE);
 			}
@@ -312,7 +312,7 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 	{
 		// Skipped whenever the time scale is not exactly 1 or the level is over. A skipped start
 		// is not retried until the torso leaves and re-enters run or jog.
-		if ((bool)AudioManager.Instance && !(Time.timeScale != 1f) && !LevelEngine.Instance.IsLevelOver)
+		if (AudioManager.Instance && Time.timeScale == 1f && !LevelEngine.Instance.IsLevelOver)
 		{
 			AudioManager.Instance.PlayOnceSFX(AudioManager.SoundID.VO_ZOMBIE_WALKHAND, AudioManager.SoundCategories.VO_ZOMBIE, true, 0f);
 		}
