@@ -168,23 +168,23 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 			bHaveRagdoll = true;
 			Activate(false);
 			RagdollRefBody = (GameObject)Instantiate(Resources.Load("Prefabs/ZombieTorsoRagdoll"), mRefTr.position, mRefTr.rotation);
-			GameObject gameObject = RagdollRefBody.transform.Find("j_torso").gameObject;
+			GameObject refAttachTo = RagdollRefBody.transform.Find("j_torso").gameObject;
 			if (hittedRef != null)
 			{
 				// A hitter to the right launches the torso up and left; at the same x or to the
 				// left, up and right. With a null hitter the ragdoll gets no launch velocity.
 				if (hittedRef.transform.position.x > mRefTr.position.x)
 				{
-					gameObject.rigidbody.velocity = vPositionMinusSixty;
+					refAttachTo.rigidbody.velocity = vPositionMinusSixty;
 				}
 				else
 				{
-					gameObject.rigidbody.velocity = vPositionSixty;
+					refAttachTo.rigidbody.velocity = vPositionSixty;
 				}
 			}
-			RagdollPartLinker component = mRefGO.GetComponent<RagdollPartLinker>();
-			RagdollPartLinker component2 = RagdollRefBody.GetComponent<RagdollPartLinker>();
-			component2.setRagdollTemplate(component);
+			RagdollPartLinker hTarget = mRefGO.GetComponent<RagdollPartLinker>();
+			RagdollPartLinker hLinker = RagdollRefBody.GetComponent<RagdollPartLinker>();
+			hLinker.setRagdollTemplate(hTarget);
 			RagdollRefBody.GetComponent<AccessoryLinker>().OnActivate();
 			// The ragdoll shows the head only if the live torso shows it now.
 			RagdollRefBody.GetComponent<AccessoryLinker>().ShowHead(RefAccessoryLinker.HeadShown);
