@@ -113,10 +113,10 @@ public class LevelEngine : MonoBehaviour
 		// The right-side marker sets the left bound and the left-side marker sets the right bound,
 		// each pulled 0.8 units inward past its marker; swapping them changes StayInBound.
 		if(r!=null)
-		mLeftBound = r.transform.position.x + (0.800f);
+		mLeftBound = r.transform.position.x + 0.8f;
 		
 		if(left!=null)
-		mRightBound = left.transform.position.x - (0.800f);
+		mRightBound = left.transform.position.x - 0.8f;
 		
 	}
 	
@@ -223,12 +223,12 @@ public class LevelEngine : MonoBehaviour
 							if(Scenes.currentLevel < 10)
 							{
 								ResourceManager.Instance.Reloadlevel = true;
-								ApplicationManager.Instance.LoadScene(Scenes.currentWorld + "0" + (int)Scenes.currentLevel, 0.5f);
+								ApplicationManager.Instance.LoadScene(Scenes.currentWorld + "0" + Scenes.currentLevel, 0.5f);
 							}
 							else
 							{
 								ResourceManager.Instance.Reloadlevel = true;
-								ApplicationManager.Instance.LoadScene(Scenes.currentWorld + (int)Scenes.currentLevel, 0.5f);
+								ApplicationManager.Instance.LoadScene(Scenes.currentWorld + Scenes.currentLevel, 0.5f);
 							
 							}
 						}
@@ -570,12 +570,12 @@ public class LevelEngine : MonoBehaviour
 		else if (Scenes.currentLevel < 10)
 		{
 				Debug.Log("Load Scenes.currentWorld ");
-				ApplicationManager.Instance.LoadScene(Scenes.currentWorld + "0" + (int)Scenes.currentLevel, 0.5f);
+				ApplicationManager.Instance.LoadScene(Scenes.currentWorld + "0" + Scenes.currentLevel, 0.5f);
 		}
 		else
 		{
 				Debug.Log("Load Scenes.currentWorld ");
-				ApplicationManager.Instance.LoadScene(Scenes.currentWorld + (int)Scenes.currentLevel, 0.5f);
+				ApplicationManager.Instance.LoadScene(Scenes.currentWorld + Scenes.currentLevel, 0.5f);
 		
 		}
 		
