@@ -107,13 +107,13 @@ public class LevelEngine : MonoBehaviour
 			
 		
 		// GameObject.Find returns null when the object is missing; that bound then stays at 0.
-		GameObject r = GameObject.Find("Right_side");
+		GameObject right = GameObject.Find("Right_side");
 		GameObject left = GameObject.Find("Left_side");
 		
 		// The right-side marker sets the left bound and the left-side marker sets the right bound,
 		// each pulled 0.8 units inward past its marker; swapping them changes StayInBound.
-		if(r!=null)
-		mLeftBound = r.transform.position.x + 0.8f;
+		if(right!=null)
+		mLeftBound = right.transform.position.x + 0.8f;
 		
 		if(left!=null)
 		mRightBound = left.transform.position.x - 0.8f;
