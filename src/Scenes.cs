@@ -38,7 +38,7 @@ public class Scenes
         if (System.Enum.IsDefined(typeof(Scene), sceneID))
         {
             // Enum.IsDefined is case-sensitive, so a name passing it always parses.
-            sceneValue = (Scene)(int)System.Enum.Parse(typeof(Scene), sceneID);
+            sceneValue = (Scene)System.Enum.Parse(typeof(Scene), sceneID);
         }
         return sceneValue;
     }

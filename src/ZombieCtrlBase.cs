@@ -355,7 +355,7 @@ public abstract class ZombieCtrlBase : MonoBehaviour
 
     public void Explode(GameObject hitted)
     {
-        KillPlayer("explosion".ToString(), hitted);
+        KillPlayer("explosion", hitted);
     }
 
     protected virtual void OnDestroy()
