@@ -14,7 +14,7 @@ public class ZombieCtrlHead : ZombieCtrlBase
 	int currentPop=1;
 	string rotateDirection=string.Empty;
 	Vector3 vDeadImpulse=Vector3.zero;
-	int bJustDeselect=0;
+	int nJustDeselect=0;
 	
 	
 	private   Vector3		mBrainVector	= Vector3.zero;
@@ -159,13 +159,13 @@ public class ZombieCtrlHead : ZombieCtrlBase
 		}
 		if(!bIsSelected)
 		{
-			if(!bIsDead && bJustDeselect>0)
+			if(!bIsDead && nJustDeselect>0)
 			{
 				vDeadImpulse.x=0;
 				vDeadImpulse.z=0;
 				vDeadImpulse.y=rigidbody.velocity.y;
 				rigidbody.velocity=vDeadImpulse;
-				bJustDeselect--;
+				nJustDeselect--;
 			}
 			
 			// Upright rotation runs only while currentPop is below 10; ControlUpdate resets it to
@@ -300,7 +300,7 @@ public class ZombieCtrlHead : ZombieCtrlBase
 		vImpulse=Vector3.zero;
 		rigidbody.velocity=vImpulse;
 		// Keeps horizontal velocity zeroed for 20 frames after release.
-		bJustDeselect=20;
+		nJustDeselect=20;
 
 		if(AudioManager.Instance)
 		{
