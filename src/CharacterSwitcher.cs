@@ -599,19 +599,19 @@ public class CharacterSwitcher : MonoBehaviour {
 	
 	private void Follow_torso()
 	{
-		float nHeadDist = nHeight_Torso_onGround;
-		if(oActiveTorso == ZombieFull) nHeadDist = nHeight_Torso_onFull; 
+		float nTorsoDist = nHeight_Torso_onGround;
+		if(oActiveTorso == ZombieFull) nTorsoDist = nHeight_Torso_onFull; 
 		vTorsoPosition.x = oActiveTorsoTransform.position.x;
-		vTorsoPosition.y = oActiveTorsoTransform.position.y + nHeadDist;
+		vTorsoPosition.y = oActiveTorsoTransform.position.y + nTorsoDist;
 		vTorsoPosition.z = 0; 
 		Zombiebtn_TorsoTransform.position = vTorsoPosition;
 	}
 	
 	private void Follow_legs()
 	{
-		float nHeadDist = nHeight_Legs_onGround;
+		float nLegsDist = nHeight_Legs_onGround;
 		vLegsPosition.x = oActiveLegsTransform.position.x;
-		vLegsPosition.y = oActiveLegsTransform.position.y + nHeadDist;
+		vLegsPosition.y = oActiveLegsTransform.position.y + nLegsDist;
 		vLegsPosition.z = 0;
 		Zombiebtn_LegsTransform.position = vLegsPosition;
 	}
