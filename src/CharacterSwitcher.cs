@@ -541,13 +541,13 @@ public class CharacterSwitcher : MonoBehaviour {
 		// the previous value, which AnalyseAction resets to null.
 		if(Vector2.Distance(vMouseDownPos, Input.mousePosition) > nDistanceCallDrag)
 		{
-			sThrowOrientation = "Left";
+			sThrowOrientation = ZombieCtrlBase.sFaceLeft;
 			vMouseUpPos.x = Input.mousePosition.x;
 			vMouseUpPos.y = Input.mousePosition.y;
 			
 			if(vMouseUpPos.x>vMouseDownPos.x)
 			{
-				sThrowOrientation = "Right";
+				sThrowOrientation = ZombieCtrlBase.sFaceRight;
 			}
 		}
 		
@@ -1061,7 +1061,7 @@ public class CharacterSwitcher : MonoBehaviour {
 			Debug.Log("ZombieFull_scriptRef.sSideFace : "+ZombieFull_scriptRef.sSideFace);
 			// The particle offset is mirrored by the side the body faces: -4 for "Left", otherwise
 			// +4.
-			if(ZombieFull_scriptRef.sSideFace =="Left")
+			if(ZombieFull_scriptRef.sSideFace ==ZombieCtrlBase.sFaceLeft)
 				oParticleInstance.setParticle(oParticleInstance.getDissassemble(), ZombieFull_scriptRef.mRefGO,  new Vector3(-4,1,0), nHeight_Head_onFull);
 			else
 				oParticleInstance.setParticle(oParticleInstance.getDissassemble(), ZombieFull_scriptRef.mRefGO,  new Vector3(4,1,0), nHeight_Head_onFull);
@@ -1071,7 +1071,7 @@ public class CharacterSwitcher : MonoBehaviour {
 			ZombieTorso_scriptRef.ShowHead(false);
 			SetPartInPlace(ZombieHead_scriptRef, ZombieTorso_scriptRef, nHeight_Head_onTorso);
 			
-			if(ZombieTorso_scriptRef.sSideFace =="Left")
+			if(ZombieTorso_scriptRef.sSideFace ==ZombieCtrlBase.sFaceLeft)
 				oParticleInstance.setParticle(oParticleInstance.getDissassemble(), ZombieTorso_scriptRef.mRefGO,  new Vector3(-4,1,0), nHeight_Head_onTorso);
 			else
 				oParticleInstance.setParticle(oParticleInstance.getDissassemble(), ZombieTorso_scriptRef.mRefGO,  new Vector3(4,1,0), nHeight_Head_onTorso);
