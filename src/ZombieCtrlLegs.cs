@@ -354,9 +354,9 @@ public class ZombieCtrlLegs : ZombieCtrlBase
 					}
 				}
 		    	
-		    	RagdollPartLinker oP1 = mRefGO.GetComponent<RagdollPartLinker>();
+		    	RagdollPartLinker oTemplateLinker = mRefGO.GetComponent<RagdollPartLinker>();
 				RagdollPartLinker oRagdoll_Body = RagdollRefBody.GetComponent<RagdollPartLinker>();  
-				oRagdoll_Body.setRagdollTemplate( oP1 ); 
+				oRagdoll_Body.setRagdollTemplate( oTemplateLinker ); 
 				RagdollRefBody.GetComponent<AccessoryLinker>().OnActivate();
 	    		CharacterSwitcher.Instance.ParticleGen.setParticle(CharacterSwitcher.Instance.ParticleGen.getDissassemble(), mRefGO, new Vector3(0.0f, 0.0f, 0.0f), 1f);
 			}
