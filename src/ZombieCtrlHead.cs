@@ -11,7 +11,7 @@ public class ZombieCtrlHead : ZombieCtrlBase
 	Vector3 vRoration=new Vector3(0, 0, 0);
 	private bool isFindDif=false;
 	float dif=0;
-	int currentPop=1;
+	int currentStep=1;
 	string rotateDirection=string.Empty;
 	Vector3 vDeadImpulse=Vector3.zero;
 	int nJustDeselect=0;
@@ -38,7 +38,7 @@ public class ZombieCtrlHead : ZombieCtrlBase
 
 	public override void ControlUpdate()
 	{
-		currentPop=0;
+		currentStep=0;
 		nOutFor++;
 		
 		isFindDif=false;
@@ -168,11 +168,11 @@ public class ZombieCtrlHead : ZombieCtrlBase
 				nJustDeselect--;
 			}
 			
-			// Upright rotation runs only while currentPop is below 10; ControlUpdate resets it to
+			// Upright rotation runs only while currentStep is below 10; ControlUpdate resets it to
 			// 0, and a snap sets it to 20 to end the loop at once.
-			if(currentPop<10)
+			if(currentStep<10)
 			{
-				Debug.Log(currentPop+" et "+transform.eulerAngles.x);
+				Debug.Log(currentStep+" et "+transform.eulerAngles.x);
 				if(transform.eulerAngles.x>180 || rotateDirection=="up")
 				{
 					rotateDirection="up";
@@ -190,10 +190,10 @@ public class ZombieCtrlHead : ZombieCtrlBase
 					if(vRoration.x>=0 && vRoration.x <=90)
 					{
 						vRoration.x=0;
-						currentPop=20;
+						currentStep=20;
 					}
 					transform.eulerAngles=vRoration;
-					currentPop++;
+					currentStep++;
 				}
 				else
 				{
@@ -208,10 +208,10 @@ public class ZombieCtrlHead : ZombieCtrlBase
 					if(vRoration.x<=360 && vRoration.x>=270)
 					{
 						vRoration.x=360;
-						currentPop=20;
+						currentStep=20;
 					}
 					transform.eulerAngles=vRoration;
-					currentPop++;
+					currentStep++;
 				}
 				
 				
