@@ -107,16 +107,16 @@ public class LevelEngine : MonoBehaviour
 			
 		
 		// GameObject.Find returns null when the object is missing; that bound then stays at 0.
-		GameObject r = GameObject.Find("Right_side");
+		GameObject right = GameObject.Find("Right_side");
 		GameObject left = GameObject.Find("Left_side");
 		
 		// The right-side marker sets the left bound and the left-side marker sets the right bound,
 		// each pulled 0.8 units inward past its marker; swapping them changes StayInBound.
-		if(r!=null)
-		mLeftBound = r.transform.position.x + (0.800f);
+		if(right!=null)
+		mLeftBound = right.transform.position.x + 0.8f;
 		
 		if(left!=null)
-		mRightBound = left.transform.position.x - (0.800f);
+		mRightBound = left.transform.position.x - 0.8f;
 		
 	}
 	
@@ -223,12 +223,12 @@ public class LevelEngine : MonoBehaviour
 							if(Scenes.currentLevel < 10)
 							{
 								ResourceManager.Instance.Reloadlevel = true;
-								ApplicationManager.Instance.LoadScene(Scenes.currentWorld + "0" + (int)Scenes.currentLevel, 0.5f);
+								ApplicationManager.Instance.LoadScene(Scenes.currentWorld + "0" + Scenes.currentLevel, 0.5f);
 							}
 							else
 							{
 								ResourceManager.Instance.Reloadlevel = true;
-								ApplicationManager.Instance.LoadScene(Scenes.currentWorld + (int)Scenes.currentLevel, 0.5f);
+								ApplicationManager.Instance.LoadScene(Scenes.currentWorld + Scenes.currentLevel, 0.5f);
 							
 							}
 						}
@@ -570,12 +570,12 @@ public class LevelEngine : MonoBehaviour
 		else if (Scenes.currentLevel < 10)
 		{
 				Debug.Log("Load Scenes.currentWorld ");
-				ApplicationManager.Instance.LoadScene(Scenes.currentWorld + "0" + (int)Scenes.currentLevel, 0.5f);
+				ApplicationManager.Instance.LoadScene(Scenes.currentWorld + "0" + Scenes.currentLevel, 0.5f);
 		}
 		else
 		{
 				Debug.Log("Load Scenes.currentWorld ");
-				ApplicationManager.Instance.LoadScene(Scenes.currentWorld + (int)Scenes.currentLevel, 0.5f);
+				ApplicationManager.Instance.LoadScene(Scenes.currentWorld + Scenes.currentLevel, 0.5f);
 		
 		}
 		

@@ -11,10 +11,10 @@ public class ZombieCtrlHead : ZombieCtrlBase
 	Vector3 vRoration=new Vector3(0, 0, 0);
 	private bool isFindDif=false;
 	float dif=0;
-	int currentPop=1;
+	int currentStep=1;
 	string rotateDirection=string.Empty;
 	Vector3 vDeadImpulse=Vector3.zero;
-	int bJustDeselect=0;
+	int nJustDeselect=0;
 	
 	
 	private   Vector3		mBrainVector	= Vector3.zero;
@@ -38,7 +38,7 @@ public class ZombieCtrlHead : ZombieCtrlBase
 
 	public override void ControlUpdate()
 	{
-		currentPop=0;
+		currentStep=0;
 		nOutFor++;
 		
 		isFindDif=false;
@@ -159,20 +159,20 @@ public class ZombieCtrlHead : ZombieCtrlBase
 		}
 		if(!bIsSelected)
 		{
-			if(!bIsDead && bJustDeselect>0)
+			if(!bIsDead && nJustDeselect>0)
 			{
 				vDeadImpulse.x=0;
 				vDeadImpulse.z=0;
 				vDeadImpulse.y=rigidbody.velocity.y;
 				rigidbody.velocity=vDeadImpulse;
-				bJustDeselect--;
+				nJustDeselect--;
 			}
 			
-			// Upright rotation runs only while currentPop is below 10; ControlUpdate resets it to
+			// Upright rotation runs only while currentStep is below 10; ControlUpdate resets it to
 			// 0, and a snap sets it to 20 to end the loop at once.
-			if(currentPop<10)
+			if(currentStep<10)
 			{
-				Debug.Log(currentPop+" et "+transform.eulerAngles.x);
+				Debug.Log(currentStep+" et "+transform.eulerAngles.x);
 				if(transform.eulerAngles.x>180 || rotateDirection=="up")
 				{
 					rotateDirection="up";
@@ -190,10 +190,10 @@ public class ZombieCtrlHead : ZombieCtrlBase
 					if(vRoration.x>=0 && vRoration.x <=90)
 					{
 						vRoration.x=0;
-						currentPop=20;
+						currentStep=20;
 					}
 					transform.eulerAngles=vRoration;
-					currentPop++;
+					currentStep++;
 				}
 				else
 				{
@@ -208,10 +208,10 @@ public class ZombieCtrlHead : ZombieCtrlBase
 					if(vRoration.x<=360 && vRoration.x>=270)
 					{
 						vRoration.x=360;
-						currentPop=20;
+						currentStep=20;
 					}
 					transform.eulerAngles=vRoration;
-					currentPop++;
+					currentStep++;
 				}
 				
 				
@@ -300,7 +300,7 @@ public class ZombieCtrlHead : ZombieCtrlBase
 		vImpulse=Vector3.zero;
 		rigidbody.velocity=vImpulse;
 		// Keeps horizontal velocity zeroed for 20 frames after release.
-		bJustDeselect=20;
+		nJustDeselect=20;
 
 		if(AudioManager.Instance)
 		{

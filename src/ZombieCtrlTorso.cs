@@ -23,9 +23,9 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 
 	public Vector3 vLinkerReconnect_PosAdded = new Vector3(3.5f, 4.5f, -5f);
 
-	private Vector3 vLinkerHead_Pos = default(Vector3);
+	private Vector3 vLinkerHead_Pos = new Vector3();
 
-	private Vector3 vLinkerReconnect_Pos = default(Vector3);
+	private Vector3 vLinkerReconnect_Pos = new Vector3();
 
 	private bool bHeadLinkerShown;
 
@@ -48,14 +48,14 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		CurrentActive = ZombieCtrlBase.ACTIVE_TORSO;
 		bHeadLinkerShown = false;
 		base.Awake();
-		SM.AddState("Idle2", WrapMode.Loop);
-		SM.AddState("Full2Torso", WrapMode.Once);
-		SM.AddState("LeverBack2Front", WrapMode.Once);
-		SM.AddState("LeverFront2Back", WrapMode.Once);
+		SM.AddState(STATE_IDLE2, WrapMode.Loop);
+		SM.AddState(STATE_FULL_TO_TORSO, WrapMode.Once);
+		SM.AddState(STATE_LEVER_BACK_2_FRONT, WrapMode.Once);
+		SM.AddState(STATE_LEVER_FRONT_2_BACK, WrapMode.Once);
 		SM.AddState(STATE_FALL_2_IDLE, WrapMode.Once);
-		SM.AddCallback("LeverBack2Front", StateMachine.callback_update, State_lever_update);
-		SM.AddCallback("LeverFront2Back", StateMachine.callback_update, State_lever_update);
-		SM.AddCallback("Full2Torso", StateMachine.callback_update, State_Full_2_Torso);
+		SM.AddCallback(STATE_LEVER_BACK_2_FRONT, StateMachine.callback_update, State_lever_update);
+		SM.AddCallback(STATE_LEVER_FRONT_2_BACK, StateMachine.callback_update, State_lever_update);
+		SM.AddCallback(STATE_FULL_TO_TORSO, StateMachine.callback_update, State_Full_2_Torso);
 		SM.AddCallback(STATE_FALL_2_IDLE, StateMachine.callback_update, State_Fall_2_Idle);
 		ReconnectLinker_Follow();
 		sSkin_part1 = transform.Find("ZombieTorso/Zombie_Head").gameObject.renderer.material;
@@ -167,24 +167,24 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		{
 			bHaveRagdoll = true;
 			Activate(false);
-			RagdollRefBody = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/ZombieTorsoRagdoll"), mRefTr.position, mRefTr.rotation);
-			GameObject gameObject = RagdollRefBody.transform.Find("j_torso").gameObject;
+			RagdollRefBody = (GameObject)Instantiate(Resources.Load("Prefabs/ZombieTorsoRagdoll"), mRefTr.position, mRefTr.rotation);
+			GameObject refAttachTo = RagdollRefBody.transform.Find("j_torso").gameObject;
 			if (hittedRef != null)
 			{
 				// A hitter to the right launches the torso up and left; at the same x or to the
 				// left, up and right. With a null hitter the ragdoll gets no launch velocity.
 				if (hittedRef.transform.position.x > mRefTr.position.x)
 				{
-					gameObject.rigidbody.velocity = vPositionMinusSixty;
+					refAttachTo.rigidbody.velocity = vPositionMinusSixty;
 				}
 				else
 				{
-					gameObject.rigidbody.velocity = vPositionSixty;
+					refAttachTo.rigidbody.velocity = vPositionSixty;
 				}
 			}
-			RagdollPartLinker component = mRefGO.GetComponent<RagdollPartLinker>();
-			RagdollPartLinker component2 = RagdollRefBody.GetComponent<RagdollPartLinker>();
-			component2.setRagdollTemplate(component);
+			RagdollPartLinker hTarget = mRefGO.GetComponent<RagdollPartLinker>();
+			RagdollPartLinker hLinker = RagdollRefBody.GetComponent<RagdollPartLinker>();
+			hLinker.setRagdollTemplate(hTarget);
 			RagdollRefBody.GetComponent<AccessoryLinker>().OnActivate();
 			// The ragdoll shows the head only if the live torso shows it now.
 			RagdollRefBody.GetComponent<AccessoryLinker>().ShowHead(RefAccessoryLinker.HeadShown);
@@ -222,7 +222,7 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 	public void AnimBlend_Head(float nBlend)
 	{
 		Debug.Log("Blend Head : " + nBlend + " anim in Torso zombie");
-		SM.BlendAnimation(STATE_IDLE, "DropHead", nBlend);
+		SM.BlendAnimation(STATE_IDLE, STATE_DROPHEAD, nBlend);
 	}
 
 	/// <summary>
@@ -266,7 +266,7 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		// Only x is offset; y and z come from the lever. Example: lever x 5 and posToGo 2 puts a
 		// push at 7 and a pull at 3.
 		transform.position = vPositionLever;
-		SM.SetState("LeverBack2Front", StateMachine.AnimationMode.Play);
+		SM.SetState(STATE_LEVER_BACK_2_FRONT, StateMachine.AnimationMode.Play);
 	}
 
 	public void PullLever(GameObject oLever, float posToGo)
@@ -275,14 +275,14 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		vPositionLever = oLever.transform.position;
 		vPositionLever.x -= posToGo;
 		transform.position = vPositionLever;
-		SM.SetState("LeverFront2Back", StateMachine.AnimationMode.Play);
+		SM.SetState(STATE_LEVER_FRONT_2_BACK, StateMachine.AnimationMode.Play);
 	}
 
 	public void DetachAnim()
 	{
 		isInAction = true;
 		Stop();
-		SM.SetState("Full2Torso", StateMachine.AnimationMode.Play);
+		SM.SetState(STATE_FULL_TO_TORSO, StateMachine.AnimationMode.Play);
 	}
 
 	private void CheckWalkVO()
@@ -301,7 +301,7 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 		{
 			bWalkVO_Active = false;
 			CancelInvoke("PlayWalkVO");
-			if ((bool)AudioManager.Instance)
+			if (AudioManager.Instance)
 			{
 				AudioManager.Instance.StopLoopSFX(AudioManager.SoundID.VO_ZOMBIE_WALKHAND, AudioManager.SoundCategories.VO_ZOMBIE);
 			}
@@ -312,7 +312,7 @@ public class ZombieCtrlTorso : ZombieCtrlBase
 	{
 		// Skipped whenever the time scale is not exactly 1 or the level is over. A skipped start
 		// is not retried until the torso leaves and re-enters run or jog.
-		if ((bool)AudioManager.Instance && !(Time.timeScale != 1f) && !LevelEngine.Instance.IsLevelOver)
+		if (AudioManager.Instance && Time.timeScale == 1f && !LevelEngine.Instance.IsLevelOver)
 		{
 			AudioManager.Instance.PlayOnceSFX(AudioManager.SoundID.VO_ZOMBIE_WALKHAND, AudioManager.SoundCategories.VO_ZOMBIE, true, 0f);
 		}
