@@ -318,7 +318,7 @@ public class DynamicTutorialManager : MonoBehaviour {
 							SetPermission(7, true);
 							break;	
 						case 3:
-							SetPermission(nACTION_SET_IDLE, true);
+							SetPermission(11, true);
 							break;
 						case 4:
 							SetPermission(2, true);
@@ -350,30 +350,30 @@ public class DynamicTutorialManager : MonoBehaviour {
 					switch(oNow.mMoveType){
 						case 0 ://MoveOff
 							SetPermission(1, false);
-							SetPermission(nACTION_COMPLETE, false);
+							SetPermission(12, false);
 							break;
 						case 1 ://MoveOn
 							SetPermission(1, true);
-							SetPermission(nACTION_COMPLETE, false);
+							SetPermission(12, false);
 							break;
 						case 2 ://MoveOn - Complete
 							SetPermission(1, true);
-							SetPermission(nACTION_COMPLETE, true);
+							SetPermission(12, true);
 							break;
 						case 3 ://MoveOff - Complete
 							SetPermission(1, false);
-							SetPermission(nACTION_COMPLETE, true);
+							SetPermission(12, true);
 							break;	
 						case 4 ://MoveOff - Complete - Jump
 							SetPermission(1, false);
-							SetPermission(nACTION_COMPLETE, true);
-							SetPermission(nACTION_SELECT, true);
+							SetPermission(12, true);
+							SetPermission(13, true);
 							CharacterSwitcher.Instance.tutorialJump();
 							break;	
 						case 5 ://MoveOff - Complete OFF
 							SetPermission(1, false);
-							SetPermission(nACTION_COMPLETE, true);
-							SetPermission(nACTION_SELECT, false);
+							SetPermission(12, true);
+							SetPermission(13, false);
 							break;
 					}
 					nSequenceAt ++;
