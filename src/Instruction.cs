@@ -33,7 +33,7 @@ public class Instruction {
 	public void setParam (int pType, float param1, float param2, float param3, float param4, float param5, float param6) {
 		nType = pType;
 		switch(nType){
-			case 3 : //nACTION_SHOW_TEXT
+			case DynamicTutorialManager.nACTION_SHOW_TEXT :
 				nID = (int)param1;
 				if(param2 == 0){
 					bNextEnable = false;
@@ -43,14 +43,14 @@ public class Instruction {
 				nPos_X = param3;
 				nPos_Y = param4;
 				break;
-			case 2 ://nACTION_WAIT_CALL
+			case DynamicTutorialManager.nACTION_WAIT_CALL :
 				nMessage = (int)param1;
 				break;
 			
-			case 1 : //nACTION_WAIT_TIME
+			case DynamicTutorialManager.nACTION_WAIT_TIME :
 				nTimeToWait = (int)param1;
 				break;	
-			case 4 : //nACTION_SHOW_ARROW
+			case DynamicTutorialManager.nACTION_SHOW_ARROW :
 				nStartX = param1;
 				nStartY = param2;
 				nFinalX = param3;
@@ -62,16 +62,16 @@ public class Instruction {
 					bIsActive = true;
 				}
 				break;
-			case 10 : //nACTION_MOVE
+			case DynamicTutorialManager.nACTION_MOVE :
 				mMoveType = (int)param1;
 				break;
-			case 9 : //nACTION_SET_PERMISSION
+			case DynamicTutorialManager.nACTION_SET_PERMISSION :
 				mPermissionType = (int)param1;
 				break;		
-			case 13 : //nACTION_SELECT
+			case DynamicTutorialManager.nACTION_SELECT :
 				mCharsType = (int)param1;
 				break;
-			case 5 : //nACTION_SHOW_TILTSCREEN
+			case DynamicTutorialManager.nACTION_SHOW_TILTSCREEN :
 				if(param1 == 0){
 					mRotateRight = false;
 				}else{					
