@@ -43,7 +43,7 @@ public class PanelManager : AbstractScreen {
 
 	private SpriteText levelTxt;
 
-	private float mf_transformPosX;
+	private float mf_transformScaleX;
 	public bool bIsScrolling = false;
 	private Vector3 vAnchorPoint;
 	private Vector3 vMousePoint;
@@ -123,7 +123,7 @@ public class PanelManager : AbstractScreen {
 				if(goLevel == null) {
 					Debug.Log("level selector fault");
 				} else {	
-					mf_transformPosX = transform.localScale.x;
+					mf_transformScaleX = transform.localScale.x;
 					// With a container scale of 1 and objectDistance 5, panel 3 lands at x = 12.
 					// The container must move to -12 to centre it, which is why the stored
 					// position is negated.
@@ -422,7 +422,7 @@ public class PanelManager : AbstractScreen {
 				}	
 				// This uses the scale recorded by the last ForceStart, so ForceStart has to run
 				// before this method. Here y is 0 rather than distY.
-				panelPosition.x = 0.0f + (mf_transformPosX+objectDistance) * (i-1);
+				panelPosition.x = 0.0f + (mf_transformScaleX+objectDistance) * (i-1);
 				panelPosition.y = 0.0f;
 				panelPosition.z = 0.0f;
 				goLevel.position = panelPosition;
