@@ -300,14 +300,14 @@ public class LevelSelectorWorld : MonoBehaviour
 	/// </summary>
 	private void GetNearestIndex(bool bModifyTarget)
 	{
-		float offsetX = 12000f;
+		float distance = 12000f;
 		int index = -1;
 
 		for (int i = 0; i < mActiveTuto.Count; i++)
         {
-            if (Mathf.Abs(mActiveTuto[i].position.x) < offsetX)
+            if (Mathf.Abs(mActiveTuto[i].position.x) < distance)
             {
-                offsetX = Mathf.Abs(mActiveTuto[i].position.x);
+                distance = Mathf.Abs(mActiveTuto[i].position.x);
                 index = i;
             }
         }
