@@ -325,7 +325,7 @@ public class CreditsSreen : AbstractScreen
 				//Crew
 				foreach(string tempCrewName in  tempCreditsGroup.ml_crew){
 					tempCrew = Instantiate(RefAccessories.Instance.crewName) as GameObject;
-					tempCrew.GetComponent<SpriteText>().Text = tempCrewName as string;
+					tempCrew.GetComponent<SpriteText>().Text = tempCrewName;
 					tempCrew.transform.parent = mtr_Container;
 					tempCrew.GetComponent<StyleSheet>().margin_bottom = currentMargintop;
 					currentMargintop -= difMarginTopname;

@@ -123,7 +123,7 @@ public class QueuedAnim : MonoBehaviour {
 		p.x = 62;
 		oNew.transform.localPosition = p;
 		oNew.transform.parent = transform.parent;
-		SkinnedMeshRenderer skinnedMeshRenderer = GetComponentInChildren<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
+		SkinnedMeshRenderer skinnedMeshRenderer = GetComponentInChildren<SkinnedMeshRenderer>();
 		skinnedMeshRenderer.enabled = false;
 		mAnimation = oNew.animation;
 		mTimeAtLastFrame = Time.realtimeSinceStartup;
