@@ -28,7 +28,7 @@ public class LevelSelectorScreen : AbstractScreen
 	
 	public WorldMapData[]		worldMapData;
 	string[]					worlds		= {"Beach","Desert","Bayou"};
-	bool[]						mbWorldLock	= new bool[3];
+	bool[]						mbWorldLock	= new bool[Scenes.totalWorld];
 	
 	Vector3						mvEnlargeScale	= new Vector3(1.2f,1.2f,1.2f);
 	Hashtable					mTweenEffect	= new Hashtable();
@@ -361,7 +361,7 @@ public class LevelSelectorScreen : AbstractScreen
 	//  ########################################################################
 	void CheckWorldLock()
 	{
-		for(i=1;i<=3;i++)
+		for(i=1;i<=Scenes.totalWorld;i++)
 		{
 			bool isLock	= true;
 			if(i == 2)
