@@ -60,7 +60,7 @@ public class WinPopup : MonoBehaviour
 	private int mCalcFashionScore;
 	/// <summary>
 	/// Points added per counter step. A larger total takes more steps; a total of 2400 at 240 per
-	/// step needs 10 steps, each followed by a timer wait.
+	/// step needs 10 steps, one per frame.
 	/// </summary>
 	private int mPointsPerSpin = 240;
 	private int mPointsPerSpinCOll = 1000;
