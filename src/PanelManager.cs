@@ -94,11 +94,11 @@ public class PanelManager : AbstractScreen {
 				
 				Transform goLevel;
 				
-				int newi = i;
+				int panelNumber = i;
 				// Level selection offsets names by five per section, so section 2 looks for
 				// Panel06 to Panel10.
 				if(isLevelSelection) {
-					newi = i+(Scenes.mi_currentSection-1)*5;
+					panelNumber = i+(Scenes.mi_currentSection-1)*5;
 				}
 				
 				if(dot != null) {
@@ -115,10 +115,10 @@ public class PanelManager : AbstractScreen {
 				
 				// Names below 10 are zero-padded ("Panel07"), and from 10 up they are not
 				// ("Panel12").
-				if(newi < 10) {
-					goLevel = transform.Find("Panel0"+newi);
+				if(panelNumber < 10) {
+					goLevel = transform.Find("Panel0"+panelNumber);
 				} else {
-					goLevel = transform.Find("Panel"+newi);
+					goLevel = transform.Find("Panel"+panelNumber);
 				}
 				if(goLevel == null) {
 					Debug.Log("level selector fault");
@@ -137,9 +137,9 @@ public class PanelManager : AbstractScreen {
 					aPanel[i-1] = goLevel.gameObject;
 					aPanelTR[i-1] = goLevel;
 					
-					// The event carries the name number newi, not the slot index. Overrides of
-					// PanelSelect receive that value.
-					EventManager.Instance.AddEvent(goLevel.gameObject, EventManager.InputType.ON_RELEASE, this, "PanelSelect", newi, clickCamera);
+					// The event carries panelNumber, the number in the name, not the slot index.
+					// Overrides of PanelSelect receive that value.
+					EventManager.Instance.AddEvent(goLevel.gameObject, EventManager.InputType.ON_RELEASE, this, "PanelSelect", panelNumber, clickCamera);
 				} 
 			}	
 			
@@ -414,11 +414,11 @@ public class PanelManager : AbstractScreen {
 				
 				Transform goLevel;
 				
-				int newi = i+(Scenes.mi_currentSection-1)*5;
-				if(newi < 10) {
-					goLevel = transform.Find("Panel0"+newi);
+				int panelNumber = i+(Scenes.mi_currentSection-1)*5;
+				if(panelNumber < 10) {
+					goLevel = transform.Find("Panel0"+panelNumber);
 				} else {
-					goLevel = transform.Find("Panel"+newi);
+					goLevel = transform.Find("Panel"+panelNumber);
 				}	
 				// This uses the scale recorded by the last ForceStart, so ForceStart has to run
 				// before this method. Here y is 0 rather than distY.
@@ -431,7 +431,7 @@ public class PanelManager : AbstractScreen {
 				aPanel[i-1] = goLevel.gameObject;
 				aPanelTR[i-1] = goLevel;
 				
-				EventManager.Instance.AddEvent(goLevel.gameObject, EventManager.InputType.ON_RELEASE, this, "PanelSelect", newi, clickCamera);
+				EventManager.Instance.AddEvent(goLevel.gameObject, EventManager.InputType.ON_RELEASE, this, "PanelSelect", panelNumber, clickCamera);
 			}	
 			
 			SetEvent();
