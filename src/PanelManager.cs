@@ -43,7 +43,7 @@ public class PanelManager : AbstractScreen {
 
 	private SpriteText levelTxt;
 
-	private float mf_transformPosX;
+	private float mf_transformScaleX;
 	public bool bIsScrolling = false;
 	private Vector3 vAnchorPoint;
 	private Vector3 vMousePoint;
@@ -94,11 +94,11 @@ public class PanelManager : AbstractScreen {
 				
 				Transform goLevel;
 				
-				int newi = i;
+				int panelNumber = i;
 				// Level selection offsets names by five per section, so section 2 looks for
 				// Panel06 to Panel10.
 				if(isLevelSelection) {
-					newi = i+(Scenes.mi_currentSection-1)*5;
+					panelNumber = i+(Scenes.mi_currentSection-1)*5;
 				}
 				
 				if(dot != null) {
@@ -115,15 +115,15 @@ public class PanelManager : AbstractScreen {
 				
 				// Names below 10 are zero-padded ("Panel07"), and from 10 up they are not
 				// ("Panel12").
-				if(newi < 10) {
-					goLevel = transform.Find("Panel0"+newi);
+				if(panelNumber < 10) {
+					goLevel = transform.Find("Panel0"+panelNumber);
 				} else {
-					goLevel = transform.Find("Panel"+newi);
+					goLevel = transform.Find("Panel"+panelNumber);
 				}
 				if(goLevel == null) {
 					Debug.Log("level selector fault");
 				} else {	
-					mf_transformPosX = transform.localScale.x;
+					mf_transformScaleX = transform.localScale.x;
 					// With a container scale of 1 and objectDistance 5, panel 3 lands at x = 12.
 					// The container must move to -12 to centre it, which is why the stored
 					// position is negated.
@@ -137,9 +137,9 @@ public class PanelManager : AbstractScreen {
 					aPanel[i-1] = goLevel.gameObject;
 					aPanelTR[i-1] = goLevel;
 					
-					// The event carries the name number newi, not the slot index. Overrides of
-					// PanelSelect receive that value.
-					EventManager.Instance.AddEvent(goLevel.gameObject, EventManager.InputType.ON_RELEASE, this, "PanelSelect", newi, clickCamera);
+					// The event carries panelNumber, the number in the name, not the slot index.
+					// Overrides of PanelSelect receive that value.
+					EventManager.Instance.AddEvent(goLevel.gameObject, EventManager.InputType.ON_RELEASE, this, "PanelSelect", panelNumber, clickCamera);
 				} 
 			}	
 			
@@ -414,15 +414,15 @@ public class PanelManager : AbstractScreen {
 				
 				Transform goLevel;
 				
-				int newi = i+(Scenes.mi_currentSection-1)*5;
-				if(newi < 10) {
-					goLevel = transform.Find("Panel0"+newi);
+				int panelNumber = i+(Scenes.mi_currentSection-1)*5;
+				if(panelNumber < 10) {
+					goLevel = transform.Find("Panel0"+panelNumber);
 				} else {
-					goLevel = transform.Find("Panel"+newi);
+					goLevel = transform.Find("Panel"+panelNumber);
 				}	
 				// This uses the scale recorded by the last ForceStart, so ForceStart has to run
 				// before this method. Here y is 0 rather than distY.
-				panelPosition.x = 0.0f + (mf_transformPosX+objectDistance) * (i-1);
+				panelPosition.x = 0.0f + (mf_transformScaleX+objectDistance) * (i-1);
 				panelPosition.y = 0.0f;
 				panelPosition.z = 0.0f;
 				goLevel.position = panelPosition;
@@ -431,7 +431,7 @@ public class PanelManager : AbstractScreen {
 				aPanel[i-1] = goLevel.gameObject;
 				aPanelTR[i-1] = goLevel;
 				
-				EventManager.Instance.AddEvent(goLevel.gameObject, EventManager.InputType.ON_RELEASE, this, "PanelSelect", newi, clickCamera);
+				EventManager.Instance.AddEvent(goLevel.gameObject, EventManager.InputType.ON_RELEASE, this, "PanelSelect", panelNumber, clickCamera);
 			}	
 			
 			SetEvent();
